@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DebugScript : MonoBehaviour
+{
+    /// <summary>
+    /// Intentionally empty.
+    /// </summary>
+    void Start()
+    {
+    }
+}

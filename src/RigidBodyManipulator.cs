@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class RigidBodyManipulator : MonoBehaviour 
+{
+	public CollisionReaction collisionReaction;
+
+	// Use this for initialization
+	void Start () 
+	{
+	
+
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		if (GameManager.Instance.Paused )return;
+
+
+		// Adds a Rigidbody once the collision count goes above 4. Update keeps running after that,
+		// so the condition stays true on later frames.
+		if (this.collisionReaction  && this.collisionReaction.DEBUGCollisionCount > 4)
+		{
+			this.gameObject.gameObject.AddComponent("Rigidbody");
+		}
+	}
+}
