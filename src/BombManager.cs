@@ -121,7 +121,7 @@ public class BombManager : NPTouchComponent
 	}
 	
 	
-	public override bool touchDown (DallaVo.NPTouch touch)
+	public override bool touchDown (NPTouch touch)
 	{
 		if (detonatorEnabled && (bombArray.Count>0))
 		{

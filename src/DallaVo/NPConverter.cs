@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace DallaVo
 {
-	public class NPConverter
+	public static class NPConverter
 	{
 	    /// <summary>
 	    /// Copies the table's values in key enumeration order, which Hashtable does not define.
@@ -19,7 +19,7 @@ namespace DallaVo
 	        return tempArrayList;
 	    }
 	
-		public static float ConvertToRadians(float angleInDegrees)
+		public static float ConvertToRadians(this float angleInDegrees)
 		{
 			// Degrees over a full turn times 2*pi, so 90 gives 0.25 * 6.2831854 = about 1.5708.
 			return (angleInDegrees / 360) * (2 * 3.1415927f);
@@ -63,7 +63,7 @@ namespace DallaVo
 		/// <summary>
 		/// The orthographicSize argument is not read; the camera's current size is used instead.
 		/// </summary>
-		public static float CameraHeightInWorldCoordinates(Camera camera, float orthographicSize, float screenHeight)
+		public static float CameraHeightInWorldCoordinates(this Camera camera, float orthographicSize, float screenHeight)
 		{
 			var worldUnitsPerPixel = camera.orthographicSize * 2 / camera.pixelHeight;
 	        return worldUnitsPerPixel * screenHeight;
@@ -77,7 +77,7 @@ namespace DallaVo
 	        return worldUnitsPerPixel * screenWidth;
 	    }
 	
-		public static float CameraWidthInWorldCoordinates(Camera camera, float orthographicSize, float screenWidth)
+		public static float CameraWidthInWorldCoordinates(this Camera camera, float orthographicSize, float screenWidth)
 		{
 	        var worldUnitsPerPixel = orthographicSize * 2 / camera.pixelHeight;
 	        return worldUnitsPerPixel * screenWidth;
