@@ -48,7 +48,7 @@ public class BigRedButton : MonoBehaviour {
 		}
 	}
 	
-	void start() {
+	void Start() {
 		this.buttonXPos = this.button.transform.localPosition.x;
 	}
 	
@@ -195,14 +195,15 @@ public class BigRedButton : MonoBehaviour {
 		}
 	}
 	void TriggerButtonUpAction(bool activate) {
+		System.Collections.Generic.List<Animation> upAnimations = useSeperateUpAnimations ? animationsToTriggerOnUp : animationsToTriggerOnDown;
 		if (usingAnimations) {
-			if (animationsToTriggerOnDown.Count > 0) {
+			if (upAnimations.Count > 0) {
 				if (activate == true) {
-					foreach (Animation anim in animationsToTriggerOnDown) {
+					foreach (Animation anim in upAnimations) {
 						anim.Play();
 					}
 				} else {
-					foreach (Animation anim in animationsToTriggerOnDown) {
+					foreach (Animation anim in upAnimations) {
 						anim.Stop();
 					}
 				}

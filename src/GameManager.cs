@@ -90,6 +90,7 @@ public class GameManager : MonoBehaviour {
 			tempSound.fileName = "moon ambience";
             break;
         }
+		ambianceSoundFilename = tempSound.fileName;
 	}
 	
 	/// <summary>
@@ -246,7 +247,7 @@ public class GameManager : MonoBehaviour {
 		if (sceneManager.currentStageIndex == 2) {
 			sceneManager.mainCamera.backgroundColor = Color.black;
 		}
-        if (StageManager.Instance.CurrentLevel != 0 && sceneManager.currentStageIndex != 0) {
+        if (StageManager.Instance.CurrentLevel != 0 || sceneManager.currentStageIndex != 0) {
         	AppDelegate.instance.tutorialPanel.SetActiveRecursively(false);
         }
 		InitializeSound();

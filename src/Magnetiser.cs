@@ -172,7 +172,7 @@ public class Magnetiser : MonoBehaviour
 
 	private void PlayMagneticPulseSound() 
 	{ 
-		SoundManager.instance.Play("magnet loop", this.gameObject);
+		magneticPulseSound = SoundManager.instance.Play("magnet loop", this.gameObject);
 	} 
 
 	private void StopMagneticPulseSound() 

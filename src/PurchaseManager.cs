@@ -13,7 +13,7 @@ public class PurchaseManager : MonoBehaviour
 	
 	public bool HideActivity
 	{
-		get{ return finishedSpinner; }
+		get{ return hideActivityView; }
 	}
 	
 	// for needing to disable showing ads after unlocking no-ads IAP

@@ -358,6 +358,8 @@ public class TouchManager : MonoBehaviour
 			return;
 		}
 		
+		if ( BombManager.Instance.touchDown(npTouch) ) return;
+		
 		// Panning is blocked while a plane flies or is being flicked, unless the bomb has already
 		// been dropped.
 		if ( PlaneManager.Instance.planeInFlight || PlaneManager.Instance.planeFlickInProgress ) 
