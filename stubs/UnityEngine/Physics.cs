@@ -266,15 +266,17 @@ namespace UnityEngine
 				col.Bounds(out s.c, out s.e);
 				shapes.Add(s);
 			}
-			List<Shape> solid = shapes.Where(s => !s.col.isTrigger).ToList();
+			// Lowest first, so a stack is settled from the bottom up.
+			List<Shape> solid = shapes.Where(s => !s.col.isTrigger).OrderBy(s => s.c.y - s.e.y).ToList();
 
 			// Push overlapping solids apart, a few passes so stacks settle.
 			Dictionary<Rigidbody, int> touched = new Dictionary<Rigidbody, int>(ReferenceEqualityComparer.Instance);
+			HashSet<Rigidbody> grounded = new HashSet<Rigidbody>(ReferenceEqualityComparer.Instance);
 			for (int it = 0; it < Iterations; it++)
 				for (int i = 0; i < solid.Count; i++)
 					for (int j = i + 1; j < solid.Count; j++)
 						if (Dynamic(solid[i].body) || Dynamic(solid[j].body))
-							Resolve(solid[i], solid[j], shapes, moved, before, touched);
+							Resolve(solid[i], solid[j], shapes, moved, before, touched, grounded);
 
 			// Simple friction for bodies resting or sliding on something; then sleep.
 			foreach (Rigidbody rb in bodies)
@@ -284,8 +286,8 @@ namespace UnityEngine
 				if (touched.TryGetValue(rb, out axes))
 				{
 					Vector3 v = rb.velocity;
-					if ((axes & 2) != 0) v.x *= 1 - Friction;
-					if ((axes & 1) != 0) v.y *= 1 - Friction;
+					if ((axes & 1) != 0) v.x *= 1 - Friction;
+					if ((axes & 2) != 0) v.y *= 1 - Friction;
 					v.z *= 1 - Friction;
 					rb.SetVel(v);
 					rb.SetAngVel(rb.angularVelocity * (1 - Friction));
@@ -379,8 +381,9 @@ namespace UnityEngine
 		}
 
 		// Separates two overlapping solids along x or y (the axis they came in on, else the one of
-		// least penetration) and stops their closing speed along it (restitution 0).
-		static void Resolve(Shape a, Shape b, List<Shape> shapes, Dictionary<Rigidbody, Vector3> moved, Dictionary<Rigidbody, Vector3> before, Dictionary<Rigidbody, int> touched)
+		// least penetration) and stops their closing speed along it (restitution 0). A body resting
+		// on something immovable counts as immovable for what lies on it (grounded), so stacks settle.
+		static void Resolve(Shape a, Shape b, List<Shape> shapes, Dictionary<Rigidbody, Vector3> moved, Dictionary<Rigidbody, Vector3> before, Dictionary<Rigidbody, int> touched, HashSet<Rigidbody> grounded)
 		{
 			if (a.body != null && ReferenceEquals(a.body, b.body)) return;
 			Vector3 d = a.c - b.c, sum = a.e + b.e;
@@ -395,7 +398,12 @@ namespace UnityEngine
 			float depth = Get(sum, axis) - side * Get(d, axis);
 
 			float wa = InvMass(a.body, axis), wb = InvMass(b.body, axis);
+			bool aOnTop = axis == 1 && side > 0, bOnTop = axis == 1 && side < 0;
+			if (bOnTop && a.body != null && grounded.Contains(a.body)) wa = 0;
+			if (aOnTop && b.body != null && grounded.Contains(b.body)) wb = 0;
 			if (wa + wb == 0) return;
+			if (aOnTop && wb == 0 && a.body != null) grounded.Add(a.body);
+			if (bOnTop && wa == 0 && b.body != null) grounded.Add(b.body);
 			Vector3 n = axis == 0 ? new Vector3(side, 0, 0) : new Vector3(0, side, 0);
 			Move(a, n * (depth * wa / (wa + wb)), shapes);
 			Move(b, n * (-depth * wb / (wa + wb)), shapes);
