@@ -161,7 +161,7 @@ namespace UnityEngine
 		const int SleepSteps = 25;		// 0.5 s of fixed steps
 		const int Iterations = 4;
 
-		class Shape { public Collider col; public Rigidbody body; public GameObject owner; public Vector3 c, e; }
+		class Shape { public Collider col; public Rigidbody body; public GameObject owner; public Vector3 c, e; public bool dyn, active; public List<Shape> group; }
 
 		// An unordered pair of objects, compared by reference.
 		sealed class Pair
@@ -242,8 +242,11 @@ namespace UnityEngine
 
 		// ---- The fixed step ----
 
+		static float stepDt;
+
 		internal static void Step(float dt)
 		{
+			stepDt = dt;
 			List<Rigidbody> bodies = Engine.Live<Rigidbody>().ToList();
 			Dictionary<Rigidbody, Vector3> moved = new Dictionary<Rigidbody, Vector3>(ReferenceEqualityComparer.Instance);
 			Dictionary<Rigidbody, Vector3> before = new Dictionary<Rigidbody, Vector3>(ReferenceEqualityComparer.Instance);
@@ -259,24 +262,33 @@ namespace UnityEngine
 
 			// Shapes with their bodies and bounds.
 			List<Shape> shapes = new List<Shape>();
+			Dictionary<Rigidbody, List<Shape>> groups = new Dictionary<Rigidbody, List<Shape>>(ReferenceEqualityComparer.Instance);
 			foreach (Collider col in Engine.Live<Collider>())
 			{
 				Shape s = new Shape { col = col, body = col.Body() };
-				s.owner = s.body != null ? s.body.gameObject : col.gameObject;
+				s.owner = Has(s.body) ? s.body.gameObject : col.gameObject;
+				s.dyn = Dynamic(s.body);
+				s.active = Has(s.body) && (s.body.isKinematic || !s.body.asleep);
+				if (Has(s.body))
+				{
+					if (!groups.TryGetValue(s.body, out s.group)) groups[s.body] = s.group = new List<Shape>();
+					s.group.Add(s);
+				}
 				col.Bounds(out s.c, out s.e);
 				shapes.Add(s);
 			}
-			// Lowest first, so a stack is settled from the bottom up.
-			List<Shape> solid = shapes.Where(s => !s.col.isTrigger).OrderBy(s => s.c.y - s.e.y).ToList();
 
-			// Push overlapping solids apart, a few passes so stacks settle.
+			// Solids near enough to overlap once pushed (by no more than this step's motion), with
+			// something awake among them, lowest first so stacks settle from the bottom up; then
+			// pushed apart in a few passes.
+			float reach = Skin + moved.Values.Select(v => Mathf.Max(Mathf.Abs(v.x), Mathf.Abs(v.y))).DefaultIfEmpty(0).Max();
+			List<(Shape a, Shape b)> pairs = Near(shapes.Where(s => !s.col.isTrigger), reach)
+				.Where(q => (q.a.dyn || q.b.dyn) && (q.a.active || q.b.active) && !(Has(q.a.body) && ReferenceEquals(q.a.body, q.b.body)) && Overlap(q.a, q.b, reach))
+				.OrderBy(q => Mathf.Min(Bottom(q.a), Bottom(q.b))).ThenBy(q => Mathf.Max(Bottom(q.a), Bottom(q.b))).ToList();
 			Dictionary<Rigidbody, int> touched = new Dictionary<Rigidbody, int>(ReferenceEqualityComparer.Instance);
 			HashSet<Rigidbody> grounded = new HashSet<Rigidbody>(ReferenceEqualityComparer.Instance);
 			for (int it = 0; it < Iterations; it++)
-				for (int i = 0; i < solid.Count; i++)
-					for (int j = i + 1; j < solid.Count; j++)
-						if (Dynamic(solid[i].body) || Dynamic(solid[j].body))
-							Resolve(solid[i], solid[j], shapes, moved, before, touched, grounded);
+				foreach (var q in pairs) Resolve(q.a, q.b, moved, before, touched, grounded);
 
 			// Simple friction for bodies resting or sliding on something; then sleep.
 			foreach (Rigidbody rb in bodies)
@@ -306,28 +318,28 @@ namespace UnityEngine
 			List<Action> messages = new List<Action>();
 			Dictionary<Pair, Pair> nowContacts = new Dictionary<Pair, Pair>();
 			Dictionary<Pair, Pair> nowTriggers = new Dictionary<Pair, Pair>();
-			for (int i = 0; i < shapes.Count; i++)
-				for (int j = i + 1; j < shapes.Count; j++)
+			foreach (var q in Near(shapes, Skin))
+			{
+				Shape a = q.a, b = q.b;
+				if (!Has(a.body) && !Has(b.body) || ReferenceEquals(a.owner, b.owner)) continue;
+				if (a.col.isTrigger || b.col.isTrigger)
 				{
-					Shape a = shapes[i], b = shapes[j];
-					if (a.body == null && b.body == null || ReferenceEquals(a.owner, b.owner)) continue;
-					if (a.col.isTrigger || b.col.isTrigger)
-					{
-						if (!Overlap(a, b, 0)) continue;
-						Pair p = new Pair(a.col, b.col);
-						nowTriggers[p] = p;
-						if (!triggers.ContainsKey(p)) messages.Add(() => { Trigger(a.col, b.col, "OnTriggerEnter"); Trigger(b.col, a.col, "OnTriggerEnter"); });
-					}
-					else if (Overlap(a, b, Skin))
-					{
-						Pair p = new Pair(a.owner, b.owner);
-						if (nowContacts.ContainsKey(p)) continue;
-						nowContacts[p] = p;
-						Vector3 rel = Before(a.body, before) - Before(b.body, before);
-						string message = contacts.ContainsKey(p) ? "OnCollisionStay" : "OnCollisionEnter";
-						messages.Add(() => { Hit(a.owner, b.owner, rel, message); Hit(b.owner, a.owner, -rel, message); });
-					}
+					if (!Overlap(a, b, 0)) continue;
+					Pair p = new Pair(a.col, b.col);
+					nowTriggers[p] = p;
+					if (!triggers.ContainsKey(p)) messages.Add(() => { Trigger(a.col, b.col, "OnTriggerEnter"); Trigger(b.col, a.col, "OnTriggerEnter"); });
 				}
+				else if (Overlap(a, b, Skin))
+				{
+					Pair p = new Pair(a.owner, b.owner);
+					if (nowContacts.ContainsKey(p)) continue;
+					nowContacts[p] = p;
+					Vector3 rel = Before(a.body, before) - Before(b.body, before);
+					if (!contacts.ContainsKey(p)) messages.Add(() => { Hit(a.owner, b.owner, rel, "OnCollisionEnter"); Hit(b.owner, a.owner, -rel, "OnCollisionEnter"); });
+					// Stay only to objects with a script that listens: it goes out every step.
+					else messages.Add(() => { Stay(a.owner, b.owner, rel); Stay(b.owner, a.owner, -rel); });
+				}
+			}
 			foreach (Pair p in contacts.Keys)
 				if (!nowContacts.ContainsKey(p))
 				{
@@ -383,9 +395,8 @@ namespace UnityEngine
 		// Separates two overlapping solids along x or y (the axis they came in on, else the one of
 		// least penetration) and stops their closing speed along it (restitution 0). A body resting
 		// on something immovable counts as immovable for what lies on it (grounded), so stacks settle.
-		static void Resolve(Shape a, Shape b, List<Shape> shapes, Dictionary<Rigidbody, Vector3> moved, Dictionary<Rigidbody, Vector3> before, Dictionary<Rigidbody, int> touched, HashSet<Rigidbody> grounded)
+		static void Resolve(Shape a, Shape b, Dictionary<Rigidbody, Vector3> moved, Dictionary<Rigidbody, Vector3> before, Dictionary<Rigidbody, int> touched, HashSet<Rigidbody> grounded)
 		{
-			if (a.body != null && ReferenceEquals(a.body, b.body)) return;
 			Vector3 d = a.c - b.c, sum = a.e + b.e;
 			float px = sum.x - Mathf.Abs(d.x), py = sum.y - Mathf.Abs(d.y), pz = sum.z - Mathf.Abs(d.z);
 			if (px <= Slop || py <= Slop || pz < 0) return;
@@ -397,18 +408,21 @@ namespace UnityEngine
 			float side = Get(was, axis) != 0 ? Mathf.Sign(Get(was, axis)) : Mathf.Sign(Get(d, axis));
 			float depth = Get(sum, axis) - side * Get(d, axis);
 
+			Vector3 n = axis == 0 ? new Vector3(side, 0, 0) : new Vector3(0, side, 0);
+			float closing = Vector3.Dot(Vel(a.body, before) - Vel(b.body, before), n);
+			// What lies under a resting weight holds it up without giving: a body already supported
+			// this step, or an asleep one landed on gently (a hard landing wakes it).
+			bool gentle = -closing < SleepSpeed + 2 * gravity.magnitude * stepDt;
 			float wa = InvMass(a.body, axis), wb = InvMass(b.body, axis);
 			bool aOnTop = axis == 1 && side > 0, bOnTop = axis == 1 && side < 0;
-			if (bOnTop && a.body != null && grounded.Contains(a.body)) wa = 0;
-			if (aOnTop && b.body != null && grounded.Contains(b.body)) wb = 0;
+			if (bOnTop && Has(a.body) && (grounded.Contains(a.body) || a.body.asleep && gentle)) wa = 0;
+			if (aOnTop && Has(b.body) && (grounded.Contains(b.body) || b.body.asleep && gentle)) wb = 0;
 			if (wa + wb == 0) return;
-			if (aOnTop && wb == 0 && a.body != null) grounded.Add(a.body);
-			if (bOnTop && wa == 0 && b.body != null) grounded.Add(b.body);
-			Vector3 n = axis == 0 ? new Vector3(side, 0, 0) : new Vector3(0, side, 0);
-			Move(a, n * (depth * wa / (wa + wb)), shapes);
-			Move(b, n * (-depth * wb / (wa + wb)), shapes);
+			if (aOnTop && wb == 0 && Has(a.body)) grounded.Add(a.body);
+			if (bOnTop && wa == 0 && Has(b.body)) grounded.Add(b.body);
+			Move(a, n * (depth * wa / (wa + wb)));
+			Move(b, n * (-depth * wb / (wa + wb)));
 
-			float closing = Vector3.Dot(Vel(a.body, before) - Vel(b.body, before), n);
 			if (closing < 0)
 			{
 				float j = -closing / (wa + wb);
@@ -429,16 +443,17 @@ namespace UnityEngine
 		}
 
 		// Moves a shape's body and every shape of that body.
-		static void Move(Shape s, Vector3 by, List<Shape> shapes)
+		static void Move(Shape s, Vector3 by)
 		{
-			if (s.body == null || by.sqrMagnitude == 0) return;
+			if (s.group == null || by.sqrMagnitude == 0) return;
 			s.body.transform.position += by;
-			foreach (Shape o in shapes) if (ReferenceEquals(o.body, s.body)) o.c += by;
+			foreach (Shape o in s.group) o.c += by;
 		}
 
 		// ---- Helpers ----
 
-		static bool Dynamic(Rigidbody rb) { return rb != null && !rb.isKinematic; }
+		static bool Has(Rigidbody rb) { return !ReferenceEquals(rb, null); }
+		static bool Dynamic(Rigidbody rb) { return Has(rb) && !rb.isKinematic; }
 		static bool Alive(GameObject go) { return go != null && go.active; }
 		static void WakeOwner(GameObject go) { Rigidbody rb = go != null ? go.rigidbody : null; if (rb != null) rb.Wake(); }
 
@@ -448,8 +463,8 @@ namespace UnityEngine
 			return rb.InvMass;
 		}
 		static Vector3 Vel(Rigidbody rb, Dictionary<Rigidbody, Vector3> before) { return Dynamic(rb) ? rb.velocity : Before(rb, before); }
-		static Vector3 Before(Rigidbody rb, Dictionary<Rigidbody, Vector3> before) { Vector3 v; return rb != null && before.TryGetValue(rb, out v) ? v : Vector3.zero; }
-		static Vector3 Moved(Rigidbody rb, Dictionary<Rigidbody, Vector3> moved) { Vector3 v; return rb != null && moved.TryGetValue(rb, out v) ? v : Vector3.zero; }
+		static Vector3 Before(Rigidbody rb, Dictionary<Rigidbody, Vector3> before) { Vector3 v; return Has(rb) && before.TryGetValue(rb, out v) ? v : Vector3.zero; }
+		static Vector3 Moved(Rigidbody rb, Dictionary<Rigidbody, Vector3> moved) { Vector3 v; return Has(rb) && moved.TryGetValue(rb, out v) ? v : Vector3.zero; }
 
 		// Bounds overlapping, or within gap of each other in x and y (z must overlap or touch).
 		static bool Overlap(Shape a, Shape b, float gap)
@@ -457,6 +472,36 @@ namespace UnityEngine
 			Vector3 d = a.c - b.c, sum = a.e + b.e;
 			return Mathf.Abs(d.x) < sum.x + gap && Mathf.Abs(d.y) < sum.y + gap && Mathf.Abs(d.z) <= sum.z + gap;
 		}
+
+		static Dictionary<Type, bool> staying = new Dictionary<Type, bool>();
+		static void Stay(GameObject to, GameObject other, Vector3 rel)
+		{
+			if (!Alive(to)) return;
+			foreach (MonoBehaviour mb in to.GetComponents<MonoBehaviour>())
+			{
+				Type t = mb.GetType();
+				bool has;
+				if (!staying.TryGetValue(t, out has))
+				{
+					for (Type u = t; u != null && !has; u = u.BaseType)
+						has = u.GetMethod("OnCollisionStay", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null;
+					staying[t] = has;
+				}
+				if (has) { Hit(to, other, rel, "OnCollisionStay"); return; }
+			}
+		}
+
+		// Pairs of shapes whose bounds come within gap of each other along x (a sweep), for finer tests.
+		static List<(Shape a, Shape b)> Near(IEnumerable<Shape> list, float gap)
+		{
+			List<Shape> sorted = list.OrderBy(s => s.c.x - s.e.x).ToList();
+			List<(Shape, Shape)> near = new List<(Shape, Shape)>();
+			for (int i = 0; i < sorted.Count; i++)
+				for (int j = i + 1; j < sorted.Count && sorted[j].c.x - sorted[j].e.x <= sorted[i].c.x + sorted[i].e.x + gap; j++)
+					near.Add((sorted[i], sorted[j]));
+			return near;
+		}
+		static float Bottom(Shape s) { return s.c.y - s.e.y; }
 
 		static void Hit(GameObject to, GameObject other, Vector3 rel, string message)
 		{
