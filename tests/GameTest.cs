@@ -1,5 +1,7 @@
 // Shared set-up for the tests: the engine, the plugin stand-ins, PlayerPrefs and the game's singletons start afresh.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -9,6 +11,13 @@ using Xunit;
 
 public abstract class GameTest
 {
+	// The game's static fields as they started, put back before each test (destroyed singletons, run-once flags).
+	static readonly List<KeyValuePair<FieldInfo, object>> statics = typeof(StageManager).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsInitOnly && !f.IsLiteral)
+		.Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+
 	protected GameTest()
 	{
 		Host.Reset();
@@ -16,7 +25,7 @@ public abstract class GameTest
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests", "PlayerPrefs.txt");
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();
-		typeof(DallaVo.CurrencyManager).GetField("retrievedCurrency", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		foreach (KeyValuePair<FieldInfo, object> f in statics) f.Key.SetValue(null, f.Value);
 		Fresh<DallaVo.ShopController>();
 		Fresh<PopUpManager>();
 		Fresh<StageManager>();

@@ -1,0 +1,39 @@
+// Stats and achievements: Constants.IncStat through ScoreManager to the OpenFeint stand-in.
+using UnityEngine;
+using Xunit;
+
+public class AchievementTests : GameTest
+{
+	[Fact]
+	public void BombsDroppedAddUpAndUnlockTheAchievementAtAHundred()
+	{
+		for (int i = 0; i < 99; i++) Constants.IncStat(Constants.STATSBombsDropped);
+		Assert.Empty(OpenFeintFacade.unlockedAchievements);
+		Constants.IncStat(Constants.STATSBombsDropped);
+		Assert.Equal(100f, PlayerPrefs.GetFloat(Constants.STATSBombsDropped));
+		Assert.Equal(new[] { 1445082 }, OpenFeintFacade.unlockedAchievements);
+	}
+
+	[Fact]
+	public void EachStatUnlocksOnlyItsHighestTierReached()
+	{
+		Constants.IncStat(Constants.STATSGnomesKilled, 501);
+		Constants.IncStat(Constants.STATSBombsDropped, 200);
+		Constants.IncStat(Constants.STATSButtonsPushed, 24);
+		Constants.IncStat(Constants.STATSPlaneDistance, 49.5f);
+		Constants.IncStat(Constants.STATSPlanesThrown, 1000);
+		Assert.Equal(new[] { 1445342, 1445092 }, OpenFeintFacade.unlockedAchievements);
+		Constants.IncStat(Constants.STATSButtonsPushed);
+		Constants.IncStat(Constants.STATSPlaneDistance, 0.5f);
+		Assert.Equal(new[] { 1445342, 1445092, 1445352, 1445382 }, OpenFeintFacade.unlockedAchievements);
+	}
+
+	[Fact]
+	public void OpeningAchievementsAsksToLogInWhenNobodyIs()
+	{
+		UIScript_Menu menu = new GameObject("0Stage").AddComponent<UIScript_Menu>();
+		Host.Press(menu, "OpenAchievements");
+		Assert.Equal("Log in to OpenFeint", EtceteraAndroid.openAlert.title);
+		Assert.Equal(0, OpenFeintFacade.achievementsLaunched);
+	}
+}
