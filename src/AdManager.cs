@@ -94,7 +94,7 @@ public class AdManager : MonoBehaviour
 				_state = false;
 			}
 			
-			MoPubAndroid.hideBanner(!_state);
+			MoPubAndroid.hideBanner(_state);
 		}
 	}
 	

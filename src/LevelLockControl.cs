@@ -16,7 +16,7 @@ public class LevelLockControl : MonoBehaviour
     public int levelNum;
 	
 	// Use this for initialization
-	void Start () 
+	void Awake () 
 	{
 		// get && set star sprite renderers
 		stars = new PackedSprite[3];

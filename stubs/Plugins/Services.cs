@@ -61,9 +61,12 @@ public static class MoPubAndroid
 
 	public static void hideBanner(bool shouldHide)
 	{
-		Debug.Log("MoPub: hideBanner(" + shouldHide + ")");
-		if (banner == BannerState.Shown || banner == BannerState.Hidden)
-			banner = shouldHide ? BannerState.Hidden : BannerState.Shown;
+		BannerState state = shouldHide ? BannerState.Hidden : BannerState.Shown;
+		if ((banner == BannerState.Shown || banner == BannerState.Hidden) && banner != state)
+		{
+			Debug.Log("MoPub: banner " + state);
+			banner = state;
+		}
 	}
 
 	public static void destroyBanner()

@@ -137,14 +137,19 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Scripts() { return Live<MonoBehaviour>().ToArray(); }
 
+		// As in Unity's player loop, every script due to start starts (those added by a Start too)
+		// before the pass sends its message to any script.
 		static void Call(string message)
 		{
-			foreach (MonoBehaviour mb in Scripts())
+			for (bool any = true; any; )
 			{
-				if (!Runs(mb)) continue;
-				if (!mb.started) { mb.started = true; Send(mb, "Start", null); }
-				if (message != null && Runs(mb)) Send(mb, message, null);
+				any = false;
+				foreach (MonoBehaviour mb in Scripts())
+					if (Runs(mb) && !mb.started && !Doomed(mb.gameObject)) { mb.started = any = true; Send(mb, "Start", null); }
 			}
+			if (message == null) return;
+			foreach (MonoBehaviour mb in Scripts())
+				if (Runs(mb) && mb.started) Send(mb, message, null);
 		}
 
 		static float fixedTime;
@@ -177,6 +182,9 @@ namespace UnityEngine
 			Call("LateUpdate");
 			EndOfFrame();
 		}
+
+		// An object whose destruction is due at the end of this frame starts no scripts.
+		static bool Doomed(GameObject go) { return toDestroy.Exists(d => d.Value <= Time.time && (d.Key == go || d.Key == go.transform.root.gameObject)); }
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
