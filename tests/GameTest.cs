@@ -21,7 +21,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Host.Reset();
-		Random.seed = 1;
+		UnityEngine.Random.seed = 1;
 		Scenes.Register();
 		PluginStandIns.ResetAll();
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests", "PlayerPrefs.txt");
