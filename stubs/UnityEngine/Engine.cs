@@ -321,6 +321,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (f.IsPublic || whole) f.SetValue(to, Remap(f.GetValue(from), map));
 			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
+			// Each copy's renderer has a material of its own, as renderer.material gives in Unity.
+			if (from is Renderer) ((Renderer)to).material = new Material { color = ((Renderer)from).material.color };
 		}
 
 		static object Remap(object v, Dictionary<Object, Object> map)
