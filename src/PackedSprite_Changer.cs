@@ -99,10 +99,9 @@ public class PackedSprite_Changer : MonoBehaviour
 			}
 			break;
 
-		// Only set for two-digit levels; index 9 gives "10" but fails this test, so the right
-		// digit is not updated there.
+		// Only set for two-digit levels, from index 9 ("10") on.
 		case Anim_Type.Right_Digit:
-			if(StageManager.Instance.CurrentLevel > 9)
+			if(StageManager.Instance.CurrentLevel >= 9)
 			{
 				string numToDisplay = (StageManager.Instance.CurrentLevel + 1).ToString();
 				animSprite.PlayAnim((int) char.GetNumericValue(numToDisplay[1]));
