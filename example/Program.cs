@@ -249,13 +249,17 @@ public static class Watcher
 	static Vector3 bombAt;
 	static bool flying, crashed, ended;
 	static List<bool> standing = new List<bool>();
+	static float lastTime;
 
 	static void Say(string what) { Debug.Log("[game] " + what); }
 	static string At(GameObject go) { Vector3 p = go.transform.position; return string.Format("({0:F0}, {1:F0})", p.x, p.y); }
 
 	public static void Check()
 	{
-		if (Application.loadedLevelName != scene)
+		// A new scene, or the same one again after the host was reset (the clock starts over).
+		bool reset = Time.realtimeSinceStartup < lastTime;
+		lastTime = Time.realtimeSinceStartup;
+		if (Application.loadedLevelName != scene || reset)
 		{
 			scene = Application.loadedLevelName;
 			framesInScene = 0;
