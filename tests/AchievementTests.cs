@@ -29,6 +29,23 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
+	public void AStageStarredThroughoutUnlocksItsBomberAndAllThreeStarsItsPerfection()
+	{
+		StageManager stages = StageManager.Instance;
+		for (int level = 0; level < 21; level++)
+		{
+			stages.CurrentLevel = level;
+			stages.SetLevelStarRating(level == 20 ? 1 : 3);
+		}
+		GameObject ui = (GameObject)Object.Instantiate(Resources.Load("UI Container"), Vector3.zero, Quaternion.identity);
+		ui.GetComponentInChildren<LevelComplete>().SetScore();
+		Assert.Equal(new[] { 1444692 }, OpenFeintFacade.unlockedAchievements);
+		stages.SetLevelStarRating(3);
+		Assert.Equal(new[] { 1444692, 1445012 }, OpenFeintFacade.unlockedAchievements);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void OpeningAchievementsAsksToLogInWhenNobodyIs()
 	{
 		UIScript_Menu menu = new GameObject("0Stage").AddComponent<UIScript_Menu>();
