@@ -33,6 +33,31 @@ public abstract class GameTest
 		Fresh<StageManager>();
 	}
 
+	protected const string Prefix = "com.dallavo.paperglidervsgnomes.";
+
+	protected static void Own(params string[] products) { foreach (string p in products) DallaVo.ShopController.Instance.purchasedItem(Prefix + p).purchased = true; }
+
+	// Starts the app on the menu and waits for the billing check to answer.
+	protected static void StartApp()
+	{
+		Host.Start();
+		Assert.True(Player.WaitUntil(() => PurchaseManager.Instance.IABavailable, 2));
+	}
+
+	// Starts "S{stage+1}L{level+1}" as Level.Play does: through the loading screen.
+	protected static SceneManager StartLevel(int stage, int level)
+	{
+		StageManager.Instance.CurrentStage = stage;
+		StageManager.Instance.CurrentLevel = level;
+		string name = "S" + (stage + 1) + "L" + (level + 1);
+		StageManager.Instance.SceneToLoad = name;
+		Application.LoadLevel("LoadLevel");
+		Assert.True(Player.WaitForScene("LoadLevel", 1));
+		Assert.True(Player.WaitForScene(name, 10));
+		Player.Frame();		// GameManager, made in SceneManager.Start, starts
+		return Scenes.sceneManager;
+	}
+
 	// The game's plain singletons live for the process: run their constructor again on a cleared instance.
 	protected static T Fresh<T>() where T : class
 	{

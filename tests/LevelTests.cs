@@ -7,24 +7,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	const string Prefix = "com.dallavo.paperglidervsgnomes.";
-
-	// Starts "S{stage+1}L{level+1}" as Level.Play does: through the loading screen.
-	static SceneManager StartLevel(int stage, int level)
-	{
-		StageManager.Instance.CurrentStage = stage;
-		StageManager.Instance.CurrentLevel = level;
-		string name = "S" + (stage + 1) + "L" + (level + 1);
-		StageManager.Instance.SceneToLoad = name;
-		Application.LoadLevel("LoadLevel");
-		Assert.True(Player.WaitForScene("LoadLevel", 1));
-		Assert.True(Player.WaitForScene(name, 10));
-		Player.Frame();		// GameManager, made in SceneManager.Start, starts
-		return Scenes.sceneManager;
-	}
-
-	static void Own(string product) { ShopController.Instance.purchasedItem(Prefix + product).purchased = true; }
-
 	static bool Playing(GameObject owner, string file)
 	{
 		NPSoundPlayer player = owner.GetComponent<NPSoundPlayer>();

@@ -8,18 +8,8 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	const string Prefix = "com.dallavo.paperglidervsgnomes.";
-
 	static UIScript UI { get { return AppDelegate.instance.UI_Helper; } }
 	static string Menu() { return Scenes.menuPanels.CurrentPanel.name; }
-	static void Own(params string[] products) { foreach (string p in products) ShopController.Instance.purchasedItem(Prefix + p).purchased = true; }
-
-	// Starts the app and waits for the billing check to answer.
-	static void StartApp()
-	{
-		Host.Start();
-		Assert.True(Player.WaitUntil(() => PurchaseManager.Instance.IABavailable, 2));
-	}
 
 	// Loads a scene and runs until its scripts have started.
 	static void Load(string scene)

@@ -9,11 +9,7 @@ public class ObjectTests : GameTest
 	// S1L2 from the example, its scripts started; the objects go on the open ground left of the gnomes.
 	public ObjectTests()
 	{
-		Player.Frame();		// lets the example's watcher see the scene change even after a test on S1L2
-		StageManager.Instance.CurrentLevel = 1;
-		Application.LoadLevel("S1L2");
-		Player.Frame();
-		Player.Frame();
+		StartLevel(0, 1);
 	}
 
 	// A box with a body (x, y: its centre).

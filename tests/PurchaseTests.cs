@@ -5,8 +5,6 @@ using Xunit;
 
 public class PurchaseTests : GameTest
 {
-	const string Prefix = "com.dallavo.paperglidervsgnomes.";
-
 	static PurchaseManager ReadyStore()
 	{
 		PurchaseManager store = PurchaseManager.Instance;

@@ -7,28 +7,17 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-	const string Prefix = "com.dallavo.paperglidervsgnomes.";
-
-	// Starts a level straight from the example's scenes (0-based stage and level). The first frame
-	// lets the example's watcher see a scene change even if the last test ended on this level.
-	static UIScript StartLevel(int stage, int level)
+	// A level started as Level.Play starts it, with its in-game UI.
+	static UIScript Play(int stage, int level)
 	{
-		Player.Frame();
-		StageManager.Instance.CurrentStage = stage;
-		StageManager.Instance.CurrentLevel = level;
-		Application.LoadLevel("S" + (stage + 1) + "L" + (level + 1));
-		Player.Frame();
-		Player.Frame();
+		StartLevel(stage, level);
 		return AppDelegate.instance.UI_Helper;
 	}
 
 	// The menu on its Landing panel, with the billing check answered.
 	static UIScript Menu()
 	{
-		Host.Start();
-		Assert.True(Player.WaitForPanel(Scenes.menuPanels, "Landing", 2));
-		Player.Wait(0.2f);
-		Assert.True(PurchaseManager.Instance.IABavailable);
+		StartApp();
 		return AppDelegate.instance.UI_Helper;
 	}
 
@@ -40,7 +29,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void PauseFreezesTimeAndCancelsTheTouchUnPauseAndEscapeResume()
 	{
-		UIScript ui = StartLevel(0, 1);
+		UIScript ui = Play(0, 1);
 		Rigidbody crate = Scenes.Obj("Crate", null, 0, 500).AddComponent<Rigidbody>();
 
 		// A finger held on the plane through a pause is cancelled: the drag after it launches nothing.
@@ -76,7 +65,7 @@ public class ShopTests : GameTest
 	public void RetryNextLevelAndMainMenuGoThroughLoadLevelToTheRightScene()
 	{
 		StageManager stages = StageManager.Instance;
-		UIScript ui = StartLevel(0, 1);
+		UIScript ui = Play(0, 1);
 		stages.SceneToLoad = "S1L2";			// as Level.Play set it
 		Player.Press(ui, "PlayAgainFromGameOver");
 		Assert.Equal("LoadLevel", Application.loadedLevelName);
@@ -88,14 +77,14 @@ public class ShopTests : GameTest
 		Assert.Equal(2, stages.CurrentLevel);
 
 		// After a stage's last level the next stage; after the last of all, the menu.
-		Player.Press(StartLevel(0, 20), "NextLevel");
+		Player.Press(Play(0, 20), "NextLevel");
 		Assert.Equal("S2L1", stages.SceneToLoad);
 		Assert.Equal(1, stages.CurrentStage);
-		Player.Press(StartLevel(2, 20), "NextLevel");
+		Player.Press(Play(2, 20), "NextLevel");
 		Assert.Equal("Menu", stages.SceneToLoad);
 
 		// Main menu from the pause panel, unpaused.
-		ui = StartLevel(1, 3);
+		ui = Play(1, 3);
 		Player.Press(ui, "Pause");
 		Player.Press(ui, "MainMenu");
 		Assert.Equal(1f, Time.timeScale);
@@ -109,7 +98,7 @@ public class ShopTests : GameTest
 		StageManager stages = StageManager.Instance;
 		Menu();
 		stages.NumSkips = 2;
-		UIScript ui = StartLevel(0, 2);
+		UIScript ui = Play(0, 2);
 		Player.Press(ui, "InGameSkip");
 		Assert.Equal("Skip level", EtceteraAndroid.openAlert.title);
 		Player.Answer("Skip");
@@ -129,7 +118,7 @@ public class ShopTests : GameTest
 
 		// A stage's last level: skip the stage while the next is locked, else go on for free.
 		stages.NumSkips = 1;
-		ui = StartLevel(0, 20);
+		ui = Play(0, 20);
 		Player.Press(ui, "InGameSkip");
 		Assert.Equal("Skip stage", EtceteraAndroid.openAlert.title);
 		Player.Answer("Cancel");
@@ -140,7 +129,7 @@ public class ShopTests : GameTest
 		Assert.Equal(1, stages.NumSkips);
 		Assert.Equal("S2L1", stages.SceneToLoad);
 
-		Player.Press(StartLevel(2, 20), "InGameSkip");
+		Player.Press(Play(2, 20), "InGameSkip");
 		Assert.Equal("Cannot skip", EtceteraAndroid.openAlert.title);
 		Assert.Empty(Host.errors);
 	}
@@ -148,7 +137,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void HotShopItemsOpenBuyPanelUnlessOwnedBuyAndShowTheirTicks()
 	{
-		ShopController.Instance.purchasedItem(Prefix + "detonator").purchased = true;
+		Own("detonator");
 		UIScript ui = Menu();
 		UIPanelManager shop = Shop();
 		GameObject back = Scenes.Find(shop.gameObject, "Back");
@@ -212,7 +201,7 @@ public class ShopTests : GameTest
 		Assert.Equal(new[] { 1445372 }, OpenFeintFacade.unlockedAchievements);
 		Assert.Equal(third.transform.position.x + 50, gliders.tickImage.transform.position.x);
 
-		StartLevel(0, 1);
+		Play(0, 1);
 		Assert.Equal(3, Scenes.Plane().GetComponent<PackedSprite>().CurrentAnimIndex);
 		Assert.Empty(Host.errors);
 	}
@@ -233,7 +222,7 @@ public class ShopTests : GameTest
 		IABAndroidManager.RaisePurchaseSucceeded("");
 		Assert.True(ShopController.Instance.purchasedItem(Prefix + "removeads").purchased);
 
-		UIScript ui = StartLevel(0, 1);
+		UIScript ui = Play(0, 1);
 		Assert.Equal(1, ui.planeSprite.CurrentAnimIndex);		// the infinite sprite
 		Assert.False(ui.planesLeft.renderer.enabled);
 		Assert.Equal(-1, Scenes.sceneManager.numberOfPlanes);

@@ -83,11 +83,7 @@ public class SoundTests : GameTest
 	[Fact]
 	public void ALevelPlaysItsAmbienceAndTheGnomesSpeak()
 	{
-		Player.Frame();		// lets the example's watcher see the scene change even after a test on S1L2
-		StageManager.Instance.CurrentLevel = 1;
-		Application.LoadLevel("S1L2");
-		Player.Frame();
-		Player.Frame();
+		StartLevel(0, 1);
 		GameObject gnome = Scenes.gnomes[0], trigger = Scenes.Find(gnome, "Audio Trigger");
 
 		// A bomb falling into a gnome's trigger makes it call out.
