@@ -21,7 +21,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000;
 		public Color backgroundColor;
 
 		// The enabled camera tagged "MainCamera".
@@ -35,7 +34,6 @@ namespace UnityEngine
 		}
 		public static Camera mainCamera { get { return main; } }
 		public int pixelHeight { get { return Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
 
 		// Orthographic: a screen pixel spans 2 * orthographicSize / screen height world units.
 		public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -128,7 +128,7 @@ namespace UnityEngine
 			bool more;
 			try { more = r.body.MoveNext(); }
 			catch (Exception e) { Host.errors.Add(e); Debug.LogError(e); more = false; }
-			if (!more) { routines.Remove(r); r.handle.done = true; return; }
+			if (!more) { routines.Remove(r); return; }
 			r.wait = r.body.Current;
 			if (r.wait is WaitForSeconds) ((WaitForSeconds)r.wait).until = Time.time + ((WaitForSeconds)r.wait).seconds;
 		}

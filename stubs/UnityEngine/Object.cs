@@ -197,7 +197,6 @@ namespace UnityEngine
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public enum Space { World, Self }
