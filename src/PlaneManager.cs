@@ -205,6 +205,10 @@ public class PlaneManager : NPTouchComponent
     public override void touchCancel(NPTouch touch) {
 	    if (selectedPlaneScript) {
 			selectedPlaneScript.touchCancel(touch);
+			// A cancelled touch launches nothing, so the plane can be picked again.
+			if (!selectedPlaneScript.flightInProgress) {
+				canSelectNextPlane = true;
+			}
 		}
 	}
 	

@@ -139,6 +139,7 @@ public class PurchaseManager : MonoBehaviour
 		if(IABavailable)
 		{
 			currentProductToBuy = productIdentifier;
+			hideActivityView = false;
 			IABAndroid.purchaseProduct(productIdentifier);
 			return true;
 		}

@@ -350,6 +350,10 @@ public class UIScript : MonoBehaviour {
                 PopUpManager.SetDelegate(new System.EventHandler(Next_Level));
                 PopUpManager.ShowAlert("Next stage", string.Format("Would you like to skip to the next level? NOTE: You will start on {0}", StageManager.Instance.Access(StageManager.Instance.CurrentStage + 1).name), "Cancel", "OK");
             }
+            else if (StageManager.Instance.NumSkips <= 0)
+            {
+                AskToBuySkips();
+            }
             else
             {
                 PopUpManager.SetDelegate(new System.EventHandler(Use_Skip));
@@ -361,9 +365,7 @@ public class UIScript : MonoBehaviour {
         {
             if(StageManager.Instance.NumSkips <= 0)
             {
-                FlurryAndroid.logEvent("Tried to skip but none left");
-                PopUpManager.SetDelegate(new System.EventHandler(No_Skips_Left));
-                PopUpManager.ShowAlert("No skips", "You have no skips left, would you like to buy some more?", "Cancel", "Yes");
+                AskToBuySkips();
                 return;
             }
             
@@ -371,6 +373,13 @@ public class UIScript : MonoBehaviour {
             string str1 = Copy.Skip_Level_Body(StageManager.Instance.NumSkips);			
 		    PopUpManager.ShowAlert("Skip level", str1, "Cancel", "Skip");
         }
+	}
+	
+	void AskToBuySkips()
+	{
+		FlurryAndroid.logEvent("Tried to skip but none left");
+		PopUpManager.SetDelegate(new System.EventHandler(No_Skips_Left));
+		PopUpManager.ShowAlert("No skips", "You have no skips left, would you like to buy some more?", "Cancel", "Yes");
 	}
 	
     public void Next_Level(object sender, System.EventArgs e)
@@ -394,8 +403,7 @@ public class UIScript : MonoBehaviour {
             ScoreManager.instance.UnlockAchievement(AchievementData.AchievementSkip);
             FlurryAndroid.logEvent("Used a skip" + StageManager.Instance.CurrentStageName() + " Level: " + (StageManager.Instance.CurrentLevel + 1));
             GameManager.Instance.Paused = false;
-            // Decremented only after the player confirms; InGameSkip guards the zero case only for
-            // skips within a stage.
+            // Decremented only after the player confirms; InGameSkip offers to buy skips when none are left.
             StageManager.Instance.NumSkips--;
 
             // Unlocks what NextLevel is about to load, so the skipped-to level is playable.
@@ -459,6 +467,9 @@ public class UIScript : MonoBehaviour {
 	public void LevelWon(bool showNotification)
 	{
         AdManager.PauseAd(false);
+		// Score is set before the panel is brought in so it displays current values; it also checks
+		// the stage's achievements.
+		levelCompleteScript.SetScore();
 		// Winning the last level of the last playable stage shows the game-complete panel instead.
 		if(StageManager.Instance.CurrentLevel >= StageManager.Instance.MaxLevel - 1 && StageManager.Instance.CurrentStage >= StageManager.Instance.MaxPlayable - 1)
 		{
@@ -470,8 +481,6 @@ public class UIScript : MonoBehaviour {
         {
             Constants.NotificationIndex = -1;
         }
-		// Score is set before the panel is brought in so it displays current values.
-		levelCompleteScript.SetScore();
 		gamePanelManager.DismissImmediate();
 		gamePanelManager.BringInImmediate("Level Complete");
 	}

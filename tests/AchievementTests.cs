@@ -45,10 +45,30 @@ public class AchievementTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
+	// The last level of the last stage won: "Game Complete", and that stage's bomber achievement too.
+	[Fact]
+	public void WinningTheGamesLastLevelChecksTheLastStagesBomber()
+	{
+		StageManager stages = StageManager.Instance;
+		stages.CurrentStage = 2;
+		for (int level = 0; level < 20; level++)
+		{
+			stages.CurrentLevel = level;
+			stages.SetLevelStarRating(1);
+		}
+		StartLevel(2, 20);
+		Player.Tap(new Vector2(Screen.width * 0.75f, Screen.height * 0.9f));
+		foreach (GameObject gnome in Scenes.LiveGnomes()) gnome.GetComponent<Hitpoints>().TriggerAction();
+		Assert.True(Player.WaitUntil(() => Scenes.GamePanels().CurrentPanel.name == "Game Complete", 5));
+		Assert.Contains(1444992, OpenFeintFacade.unlockedAchievements);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void OpeningAchievementsAsksToLogInWhenNobodyIs()
 	{
-		UIScript_Menu menu = new GameObject("0Stage").AddComponent<UIScript_Menu>();
+		Host.Start();
+		UIScript_Menu menu = Scenes.Find(Scenes.Find(Scenes.menuPanels.gameObject, "Achievements"), "Button").GetComponent<UIScript_Menu>();
 		Host.Press(menu, "OpenAchievements");
 		Assert.Equal("Log in to OpenFeint", EtceteraAndroid.openAlert.title);
 		Assert.Equal(0, OpenFeintFacade.achievementsLaunched);

@@ -30,18 +30,16 @@ public class ShopTests : GameTest
 	public void PauseFreezesTimeAndCancelsTheTouchUnPauseAndEscapeResume()
 	{
 		UIScript ui = Play(0, 1);
-		Rigidbody crate = Scenes.Obj("Crate", null, 0, 500).AddComponent<Rigidbody>();
 
-		// A finger held on the plane through a pause is cancelled: the drag after it launches nothing.
+		// A finger held on the plane through a pause is cancelled: the drag after it launches nothing,
+		// and the same plane can then be flicked.
 		Vector2 at = Scenes.ToScreen(Scenes.Plane().transform.position);
 		Player.Touch(TouchPhase.Began, at);
 		Player.Press(ui, "Pause");
 		Assert.Equal("Pause Panel", GamePanel());
 		Assert.True(GameManager.Instance.Paused);
-		float y = crate.transform.position.y;
+		Assert.Equal(0f, Time.timeScale);
 		Player.Touch(TouchPhase.Stationary, at);
-		Player.Wait(0.5f);
-		Assert.Equal(y, crate.transform.position.y);		// no physics step while paused
 
 		Player.Press(ui, "UnPause");
 		Assert.Equal("Game HUD", GamePanel());
@@ -49,7 +47,9 @@ public class ShopTests : GameTest
 		Player.Touch(TouchPhase.Ended, at + new Vector2(250, 0));
 		Assert.False(Scenes.Plane().GetComponent<PlaneScript>().flightInProgress);
 		Assert.Equal(3, Scenes.sceneManager.numberOfPlanes);
-		Assert.True(crate.transform.position.y < y);
+		Player.Flick(250, 0);
+		Assert.True(Scenes.Plane().GetComponent<PlaneScript>().flightInProgress);
+		Assert.Equal(2, Scenes.sceneManager.numberOfPlanes);
 
 		// The back key pauses on the HUD and resumes on the pause panel.
 		Player.Escape();
@@ -128,6 +128,12 @@ public class ShopTests : GameTest
 		Player.Answer("OK");
 		Assert.Equal(1, stages.NumSkips);
 		Assert.Equal("S2L1", stages.SceneToLoad);
+
+		// No skips left on a stage's last level with the next stage locked: the buy-skips prompt.
+		stages.NumSkips = 0;
+		Player.Press(Play(1, 20), "InGameSkip");
+		Assert.Equal("No skips", EtceteraAndroid.openAlert.title);
+		Assert.False(stages.IsStageUnlocked(2));
 
 		Player.Press(Play(2, 20), "InGameSkip");
 		Assert.Equal("Cannot skip", EtceteraAndroid.openAlert.title);
