@@ -8,8 +8,6 @@ public static class Program
 {
 	public static void Main()
 	{
-		CollapsingWriter console = new CollapsingWriter(System.Console.Out);
-		System.Console.SetOut(console);
 		Random.seed = 1;
 		Scenes.Register();
 		Host.Start();
@@ -39,32 +37,6 @@ public static class Program
 
 		Debug.Log("");
 		Debug.Log(string.Format("Done after {0:F1} s of game time; {1} script error(s); progress saved in {2}", Time.realtimeSinceStartup, Host.errors.Count, PlayerPrefs.path));
-		console.Flush();
-	}
-}
-
-// Like the Unity console's Collapse: a line repeated frame after frame prints once, with a count.
-sealed class CollapsingWriter : System.IO.TextWriter
-{
-	readonly System.IO.TextWriter inner;
-	string last;
-	int repeats;
-
-	public CollapsingWriter(System.IO.TextWriter inner) { this.inner = inner; }
-	public override System.Text.Encoding Encoding { get { return inner.Encoding; } }
-	public override void Write(char c) { inner.Write(c); }
-	public override void WriteLine(string line)
-	{
-		if (line == last && !string.IsNullOrEmpty(line)) { repeats++; return; }
-		Flush();
-		inner.WriteLine(line);
-		last = line;
-	}
-	public override void Flush()
-	{
-		if (repeats > 0) inner.WriteLine("  (repeated " + repeats + " more times)");
-		repeats = 0;
-		inner.Flush();
 	}
 }
 

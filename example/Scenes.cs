@@ -132,6 +132,15 @@ public static class Scenes
 		return box;
 	}
 
+	// A text under parent that SpriteText_Changer fills.
+	public static SpriteText Text(GameObject parent, SpriteText_Changer.Text_Type type)
+	{
+		GameObject go = Obj(type.ToString(), parent);
+		SpriteText text = go.AddComponent<SpriteText>();
+		go.AddComponent<SpriteText_Changer>().currentText = type;
+		return text;
+	}
+
 	public static NPSound Sound(GameObject go, string fileName, string group)
 	{
 		NPSound sound = go.AddComponent<NPSound>();
@@ -154,8 +163,8 @@ public static class Scenes
 		GameObject hud = Obj("In Game HUD", ui);		// no HUD in the menu
 		hud.active = false;
 
-		// The panels are built before their manager, so that the level buttons' Start (which looks up
-		// their stars) runs before SetupPanelMan's Start hides LevelSelect.
+		// The panels are built before their manager, as in the editor's hierarchy; the level buttons look
+		// up their stars in Awake.
 		List<GameObject> panels = new List<GameObject>();
 		panels.Add(Panel("Landing", null, false).gameObject);
 		GameObject main = Panel("MainMenu", null, false).gameObject;
@@ -172,6 +181,7 @@ public static class Scenes
 		// each named from its 0-based stage digit.
 		GameObject stageSelect = Panel("StageSelect", null, false).gameObject;
 		panels.Add(stageSelect);
+		Text(stageSelect, SpriteText_Changer.Text_Type.Total_Stars);
 		GameObject list = Obj("Stages", stageSelect);
 		Add<UIScrollList>(list);
 		Add<SnapTo>(list);
@@ -189,7 +199,7 @@ public static class Scenes
 		stageSelect.SetActiveRecursively(false);
 
 		// Level select: one button per level under a parent named from its 1-based number. Active at
-		// load, so the buttons' Start runs; SetupPanelMan hides it.
+		// load; SetupPanelMan hides it.
 		GameObject levelSelect = Panel("LevelSelect", null, true).gameObject;
 		panels.Add(levelSelect);
 		levelButtons = new Level[21];
@@ -253,6 +263,7 @@ public static class Scenes
 			GameObject item = Obj(type.ToString(), items);
 			Add<UIButton>(item);
 			Add<HotShopItem>(item).shopItemType = type;
+			if (type == HotShopItem.itemType.Skips) continue;		// skips get no tick
 			GameObject tick = Obj("Tick", item);
 			Sprite(tick, "Tick");
 			Add<MeshRenderer>(tick);
@@ -400,8 +411,15 @@ public static class Scenes
 		GameObject detonator = Obj("Detonator", hud);
 		Add<UIActionBtn>(detonator);
 		Add<DisableDetonator>(detonator);
+		Text(hud, SpriteText_Changer.Text_Type.Level_Num);
+		Text(hud, SpriteText_Changer.Text_Type.Skips_Left);
+		Text(hud, SpriteText_Changer.Text_Type.Total_Stars);
 
-		Panel("Pause Panel", panels, false);
+		GameObject pause = Panel("Pause Panel", panels, false).gameObject;
+		GameObject pausedLevel = Obj("Level", pause);
+		Add<SpriteText>(pausedLevel);
+		Add<PausedLevelText>(pausedLevel);
+		pause.SetActiveRecursively(false);
 
 		GameObject complete = Panel("Level Complete", panels, true).gameObject;
 		LevelComplete levelComplete = Add<LevelComplete>(complete);
@@ -415,15 +433,24 @@ public static class Scenes
 		levelComplete.completeSprite = Sprite(Obj("Complete", complete), "Complete");
 		levelComplete.levelNumberSprite1 = Sprite(Obj("Digit 1", complete), 10);
 		levelComplete.levelNumberSprite2 = Sprite(Obj("Digit 2", complete), 10);
-		levelComplete.menuButton = Obj("Menu", complete);
-		levelComplete.retryButton = Obj("Retry", complete);
-		levelComplete.nextButton = Obj("Next", complete);
+		Add<PackedSprite_Changer>(levelComplete.levelNumberSprite1.gameObject).animType = PackedSprite_Changer.Anim_Type.Left_Digit;
+		Add<PackedSprite_Changer>(levelComplete.levelNumberSprite2.gameObject).animType = PackedSprite_Changer.Anim_Type.Right_Digit;
+		GameObject buttons = Obj("Buttons", complete);
+		levelComplete.menuButton = Obj("Menu", buttons);
+		levelComplete.retryButton = Obj("Retry", buttons);
+		levelComplete.nextButton = Obj("Next", buttons);
 		Add<UIButton>(levelComplete.menuButton);
 		Add<UIButton>(levelComplete.retryButton);
 		Add<UIButton>(levelComplete.nextButton);
+		GameObject skip = Obj("Skip", buttons);
+		Add<UIButton>(skip);
+		Add<SkipButtonControl>(skip).nextButton = levelComplete.nextButton;
+		BuildOffer(complete, buttons);
 		complete.SetActiveRecursively(false);
 
-		Panel("GameOver", panels, false);
+		GameObject gameOver = Panel("GameOver", panels, false).gameObject;
+		BuildOffer(gameOver, Obj("Buttons", gameOver));
+		gameOver.SetActiveRecursively(false);
 		Panel("Game Complete", panels, false);
 
 		// The tutorial pages: onEnable (Tutorial_tips) keeps them to the first level of the first stage.
@@ -456,7 +483,25 @@ public static class Scenes
 		container.uiCamera = cam;
 		container.mainMenuObject = menu;
 		container.inGameHUDObject = panels;
+
+		GameObject banner = Obj("Ad Banner", root);
+		Add<MeshRenderer>(banner);
+		Add<AdBannerController>(banner).manager = uiScript;
 		return root;
+	}
+
+	// An end panel's offer over its buttons: the offer shows while an offer index is set (onEnable),
+	// and NotificationManager buys it and closes it once the purchase ends.
+	static void BuildOffer(GameObject panel, GameObject buttons)
+	{
+		GameObject offer = Obj("Offer", panel);
+		Add<onEnable>(offer).onEnableType = onEnable.Type.Notification_Panel;
+		Text(offer, SpriteText_Changer.Text_Type.Notification_Title);
+		Text(offer, SpriteText_Changer.Text_Type.Notification_Price);
+		Text(offer, SpriteText_Changer.Text_Type.Description_Notification);
+		NotificationManager notification = Add<NotificationManager>(panel);
+		notification.panelContainer = buttons;
+		notification.notificationContainer = offer;
 	}
 
 	public static Object BuildGnomeSoundController()

@@ -19,15 +19,6 @@ public class MenuTests : GameTest
 		Player.Frame();
 	}
 
-	// A text under parent that SpriteText_Changer fills.
-	static SpriteText Text(GameObject parent, SpriteText_Changer.Text_Type type)
-	{
-		GameObject go = Scenes.Obj(type.ToString(), parent);
-		SpriteText text = go.AddComponent<SpriteText>();
-		go.AddComponent<SpriteText_Changer>().currentText = type;
-		return text;
-	}
-
 	// "*" for a level button's star that shows Got, "-" for NotGot.
 	static string Stars(int level)
 	{
@@ -144,6 +135,7 @@ public class MenuTests : GameTest
 		StartApp();
 		Player.Press(UI, "Play");
 		Player.BringIn(Scenes.menuPanels, "StageSelect");
+		Assert.Equal("5/189", Scenes.Find(Scenes.menuPanels.gameObject, "Total_Stars").GetComponent<SpriteText>().Text);
 
 		// The level buttons follow the stage picked.
 		Player.Press(Scenes.stageButtons[1], "PlayStage");
@@ -170,6 +162,10 @@ public class MenuTests : GameTest
 		Assert.Equal("S1L2", StageManager.Instance.SceneToLoad);
 		Assert.Equal("Menu", StageManager.Instance.PreviousSceneToLoad);
 		Assert.Equal(1, StageManager.Instance.CurrentLevel);
+
+		// Back on the menu, the level buttons show their stars again.
+		Load("Menu");
+		Assert.Equal("**-", Stars(1));
 		Assert.Empty(Host.errors);
 	}
 
@@ -250,15 +246,11 @@ public class MenuTests : GameTest
 		Assert.Single(MoPubAndroid.interstitialRequests);
 		Assert.Equal(1, MoPubAndroid.interstitialShows);
 
-		// Hidden in a level, by the banner object of the level's UI (which the example's prefab lacks).
+		// Hidden in a level, by the banner object of the level's UI.
 		StageManager.Instance.CurrentLevel = 1;
 		StageManager.Instance.SceneToLoad = "S1L2";
 		Application.LoadLevel("LoadLevel");
 		Assert.True(Player.WaitForScene("S1L2", 3));
-		GameObject levelBanner = Scenes.Obj("Ad Banner", AppDelegate.instance.gameObject);
-		levelBanner.AddComponent<MeshRenderer>();
-		levelBanner.AddComponent<AdBannerController>().manager = UI;
-		Player.Frame();
 		Assert.Equal(MoPubAndroid.BannerState.Hidden, MoPubAndroid.banner);
 
 		// A purchase destroys it for good, and no interstitial is requested any more.
@@ -289,22 +281,15 @@ public class MenuTests : GameTest
 
 		// The offer on the GameOver panel, over its usual buttons.
 		GameObject gameOver = Scenes.Find(AppDelegate.instance.gamePanelManagerObject, "GameOver");
-		GameObject buttons = Scenes.Obj("Buttons", gameOver), offer = Scenes.Obj("Offer", gameOver);
-		offer.AddComponent<onEnable>().onEnableType = onEnable.Type.Notification_Panel;
-		SpriteText title = Text(offer, SpriteText_Changer.Text_Type.Notification_Title);
-		SpriteText price = Text(offer, SpriteText_Changer.Text_Type.Notification_Price);
-		SpriteText line = Text(offer, SpriteText_Changer.Text_Type.Description_Notification);
-		NotificationManager notification = gameOver.AddComponent<NotificationManager>();
-		notification.panelContainer = buttons;
-		notification.notificationContainer = offer;
-		gameOver.SetActiveRecursively(false);
-
+		GameObject buttons = Scenes.Find(gameOver, "Buttons"), offer = Scenes.Find(gameOver, "Offer");
+		NotificationManager notification = gameOver.GetComponent<NotificationManager>();
+		System.Func<SpriteText_Changer.Text_Type, string> text = type => Scenes.Find(offer, type.ToString()).GetComponent<SpriteText>().Text;
 		UI.BringInGameOver(true);
 		Player.Frame();
 		Assert.True(offer.active);
-		Assert.Equal("GET EVERYTHING", title.Text);
-		Assert.Equal("...", price.Text);
-		Assert.Contains(line.Text, Copy.NegVIP);
+		Assert.Equal("GET EVERYTHING", text(SpriteText_Changer.Text_Type.Notification_Title));
+		Assert.Equal("...", text(SpriteText_Changer.Text_Type.Notification_Price));
+		Assert.Contains(text(SpriteText_Changer.Text_Type.Description_Notification), Copy.NegVIP);
 
 		Player.Press(notification, "BuyNotification");
 		Assert.Equal(new[] { Prefix + "vip_pass" }, IABAndroid.purchaseRequests);
@@ -316,6 +301,13 @@ public class MenuTests : GameTest
 		Assert.True(buttons.active);
 		Assert.Equal(-1, Constants.NotificationIndex);
 		Assert.True(ShopController.Instance.purchasedItem(Prefix + "vip_pass").purchased);
+
+		// A later offer's Buy waits for its own purchase to end.
+		Constants.NotificationIndex = 2;
+		UI.BringInGameOver(true);
+		Player.Press(notification, "BuyNotification");
+		Player.Wait(0.5f);
+		Assert.True(offer.active);
 		Assert.Empty(Host.errors);
 	}
 
@@ -382,26 +374,17 @@ public class MenuTests : GameTest
 		Load("S1L10");
 
 		GameObject panels = AppDelegate.instance.gamePanelManagerObject;
-		GameObject hud = Scenes.Find(panels, "Game HUD"), pause = Scenes.Find(panels, "Pause Panel"), complete = Scenes.Find(panels, "Level Complete");
-		SpriteText level = Text(hud, SpriteText_Changer.Text_Type.Level_Num);
-		SpriteText skips = Text(hud, SpriteText_Changer.Text_Type.Skips_Left);
-		SpriteText stars = Text(hud, SpriteText_Changer.Text_Type.Total_Stars);
-		SpriteText paused = Scenes.Obj("Level", pause).AddComponent<SpriteText>();
-		paused.gameObject.AddComponent<PausedLevelText>();
-		pause.SetActiveRecursively(false);
-		Scenes.Find(complete, "Digit 1").AddComponent<PackedSprite_Changer>().animType = PackedSprite_Changer.Anim_Type.Left_Digit;
-		Scenes.Find(complete, "Digit 2").AddComponent<PackedSprite_Changer>().animType = PackedSprite_Changer.Anim_Type.Right_Digit;
-		GameObject skip = Scenes.Obj("Skip", complete);
-		skip.AddComponent<SkipButtonControl>().nextButton = Scenes.Find(complete, "Next");
-		complete.SetActiveRecursively(false);
+		GameObject hud = Scenes.Find(panels, "Game HUD"), complete = Scenes.Find(panels, "Level Complete");
+		System.Func<GameObject, string, string> text = (parent, name) => Scenes.Find(parent, name).GetComponent<SpriteText>().Text;
+		GameObject skip = Scenes.Find(complete, "Skip");
 		Player.Frame();
-		Assert.Equal("10", level.Text);
-		Assert.Equal("2", skips.Text);
-		Assert.Equal("5/189", stars.Text);
+		Assert.Equal("10", text(hud, "Level_Num"));
+		Assert.Equal("2", text(hud, "Skips_Left"));
+		Assert.Equal("5/189", text(hud, "Total_Stars"));
 
 		Player.Press(UI, "Pause");
 		Player.Frame();
-		Assert.Equal("LEVEL 10", paused.Text);
+		Assert.Equal("LEVEL 10", text(Scenes.Find(panels, "Pause Panel"), "Level"));
 		Player.Press(UI, "UnPause");
 
 		// Won: the complete panel shows "10", and Next rather than Skip since level 11 is now open.

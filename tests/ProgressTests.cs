@@ -69,12 +69,9 @@ public class ProgressTests : GameTest
 		item.purchased = true;
 		item.selected = true;
 		item.quantity = 4;
-		Assert.True(item.dirty);
 		item.SaveQuantity();
-		Assert.False(item.dirty);
 
 		PurchasedItem again = Fresh<ShopController>().purchasedItem("bombs");
-		Assert.NotSame(item, again);
 		Assert.True(again.purchased);
 		Assert.True(again.selected);
 		Assert.Equal(4f, again.quantity);

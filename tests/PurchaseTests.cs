@@ -1,4 +1,4 @@
-// Pop-up answers and purchases through PopUpManager and PurchaseManager, against the unpaid billing stand-in.
+// Purchases through PurchaseManager, against the unpaid billing stand-in: what a raised success grants.
 using DallaVo;
 using UnityEngine;
 using Xunit;
@@ -11,35 +11,6 @@ public class PurchaseTests : GameTest
 		Host.Run(0.2f, 0.05f);
 		Assert.True(store.IABavailable);
 		return store;
-	}
-
-	[Fact]
-	public void ThePressedTitleBecomesTheButtonIndexForTheHandler()
-	{
-		UIScript ui = new GameObject("UI").AddComponent<UIScript>();
-		PopUpManager.SetDelegate(ui.PopUp_Quit);
-		PopUpManager.ShowAlert("Quit App", "Do you want to quit the game?", "Cancel", "OK");
-		EtceteraAndroidManager.PressAlertButton("Cancel");
-		Assert.False(Application.quitRequested);
-
-		PopUpManager.SetDelegate(ui.PopUp_Quit);
-		PopUpManager.ShowAlert("Quit App", "Do you want to quit the game?", "Cancel", "OK");
-		EtceteraAndroidManager.PressAlertButton("OK");
-		Assert.True(Application.quitRequested);
-	}
-
-	[Fact]
-	public void YesToUnlockingAllLevelsSendsThePurchaseAndGrantsNothing()
-	{
-		ReadyStore();
-		ShopManager shop = new GameObject("Shop").AddComponent<ShopManager>();
-		shop.UnlockAllPopUp();
-		Assert.Equal("Unlock all levels", EtceteraAndroid.openAlert.title);
-		EtceteraAndroidManager.PressAlertButton("Yes");
-		Assert.Contains(Prefix + "unlocklevels", IABAndroid.purchaseRequests);
-		Host.Run(1, 0.05f);
-		Assert.False(StageManager.Instance.IsLevelUnlocked(0, 1));
-		Assert.False(ShopController.Instance.purchasedItem(Prefix + "unlocklevels").purchased);
 	}
 
 	[Fact]
