@@ -47,6 +47,23 @@ public class SoundTests : GameTest
 	}
 
 	[Fact]
+	public void ASoundTurnedOnJustBeforeQuittingIsOnAtTheNextStart()
+	{
+		PlayerPrefs.SetInt("SoundOn", 0);
+		PlayerPrefs.Save();			// off since an earlier run
+		Player.Press(MainMenuSound(), "ToggleSound");
+		Player.Escape();
+		Player.Answer("OK");
+		Assert.Empty(Host.errors);
+
+		Host.Reset();				// the next start reads the saved file
+		Scenes.Register();
+		PlayerPrefs.Reload();
+		Fresh<StageManager>();
+		Assert.True(MainMenuSound().soundOn.active);
+	}
+
+	[Fact]
 	public void PlayDoesNotStackRandomGroupsDoNotRepeatAndRecyclingParksSources()
 	{
 		GameObject horn = new GameObject("Horn");

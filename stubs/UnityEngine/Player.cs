@@ -50,7 +50,8 @@ namespace UnityEngine
 			return pendingOperation = new AsyncOperation();
 		}
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); openedURLs.Add(url); }
-		public static void Quit() { Debug.Log("Quit"); quitRequested = true; }
+		// Quitting writes PlayerPrefs, as Unity does.
+		public static void Quit() { Debug.Log("Quit"); PlayerPrefs.Save(); quitRequested = true; }
 
 		internal static void Reset()
 		{
