@@ -202,6 +202,21 @@ public class ObjectTests : GameTest
 	}
 
 	[Fact]
+	public void ACollisionReactionPlankHitAfterFallingAsleepFalls()
+	{
+		GameObject plank = Body("Plank", 0, Ground + 300, 100);
+		plank.rigidbody.useGravity = false;
+		plank.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+		CollisionReaction reaction = plank.AddComponent<CollisionReaction>();
+		reaction.removePositionConstraintY = reaction.effectGravity = true;
+		reaction.numberOfCollisionsToEffectGravity = 1;
+		Player.Wait(1);				// asleep by now
+		Body("Rock", 0, Ground + 500);
+		Assert.True(Player.WaitUntil(() => plank.transform.position.y < Ground + 100, 2));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void BigRedButtonsGoDownWhenHitFireTheirScriptsAndPopUpWithTheirUpAnimations()
 	{
 		// Down: a hammer mill starts spinning.

@@ -413,6 +413,8 @@ namespace UnityEngine
 			// What lies under a resting weight holds it up without giving: a body already supported
 			// this step, or an asleep one landed on gently (a hard landing wakes it).
 			bool gentle = -closing < SleepSpeed + 2 * gravity.magnitude * stepDt;
+			// A hit wakes both, even one that cannot give along this axis (as in PhysX).
+			if (!gentle) { WakeOwner(a.owner); WakeOwner(b.owner); }
 			float wa = InvMass(a.body, axis), wb = InvMass(b.body, axis);
 			bool aOnTop = axis == 1 && side > 0, bOnTop = axis == 1 && side < 0;
 			if (bOnTop && Has(a.body) && (grounded.Contains(a.body) || a.body.asleep && gentle)) wa = 0;
