@@ -48,10 +48,10 @@ public class ObjectTests : GameTest
 		return button;
 	}
 
-	[Fact]
-	public void TntTriggeredThroughHitpointsLaunchesAndExplodesOnItsNextContact()
+	// A TNT crate (its bottom at the given height), triggered when its 10 hitpoints run out.
+	static Hitpoints Tnt(float bottom)
 	{
-		GameObject crate = Body("TNT", 0, Ground + 30, 50);
+		GameObject crate = Body("TNT", 0, Ground + bottom + 25, 50);
 		Scenes.Sound(crate, "TNT trigger", null);
 		TNT tnt = crate.AddComponent<TNT>();
 		tnt.triggeredForce = 40000;
@@ -61,6 +61,14 @@ public class ObjectTests : GameTest
 		hp.triggerScriptWithMethodToInvoke = tnt;
 		hp.triggerMethodToInvoke = "TriggerAction";
 		hp.informGameManagerOnTrigger = false;
+		return hp;
+	}
+
+	[Fact]
+	public void TntTriggeredThroughHitpointsLaunchesAndExplodesOnItsNextContact()
+	{
+		Hitpoints hp = Tnt(5);
+		GameObject crate = hp.gameObject;
 		GameObject wall = Body("Wall", 200, Ground + 50, 100);
 		Hitpoints wallHp = wall.AddComponent<Hitpoints>();
 		wallHp.hitPoints = 100000;
@@ -75,6 +83,16 @@ public class ObjectTests : GameTest
 		Assert.True(wallHp.hitPoints < 100000 - 1000);
 		// Its debris is framed by the camera.
 		Assert.Contains(GameManager.Instance.cameraLookAtMe.objectsToLookAt.ToArray(), o => ((GameObject)o).name.StartsWith("TNT Broken"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TntRestingOnTheGroundHitByAFallingRockLaunchesAndExplodes()
+	{
+		GameObject crate = Tnt(0).gameObject;
+		Player.Wait(1);				// asleep on the ground
+		Body("Rock", 0, Ground + 600).rigidbody.mass = 5;
+		Assert.True(Player.WaitUntil(() => crate == null, 3));
 		Assert.Empty(Host.errors);
 	}
 

@@ -282,8 +282,12 @@ namespace UnityEngine
 			// something awake among them, lowest first so stacks settle from the bottom up; then
 			// pushed apart in a few passes.
 			float reach = Skin + moved.Values.Select(v => Mathf.Max(Mathf.Abs(v.x), Mathf.Abs(v.y))).DefaultIfEmpty(0).Max();
-			List<(Shape a, Shape b)> pairs = Near(shapes.Where(s => !s.col.isTrigger), reach)
-				.Where(q => (q.a.dyn || q.b.dyn) && (q.a.active || q.b.active) && !(Has(q.a.body) && ReferenceEquals(q.a.body, q.b.body)) && Overlap(q.a, q.b, reach))
+			List<(Shape a, Shape b)> near = Near(shapes.Where(s => !s.col.isTrigger), reach)
+				.Where(q => (q.a.dyn || q.b.dyn) && !(Has(q.a.body) && ReferenceEquals(q.a.body, q.b.body)) && Overlap(q.a, q.b, reach)).ToList();
+			// A sleeping body that something awake may strike joins in, so what it rests on holds it up.
+			foreach (var q in near.Where(q => q.a.active != q.b.active && (q.a.active ? q.b : q.a).group != null).ToList())
+				foreach (Shape o in (q.a.active ? q.b : q.a).group) o.active = true;
+			List<(Shape a, Shape b)> pairs = near.Where(q => q.a.active || q.b.active)
 				.OrderBy(q => Mathf.Min(Bottom(q.a), Bottom(q.b))).ThenBy(q => Mathf.Max(Bottom(q.a), Bottom(q.b))).ToList();
 			Dictionary<Rigidbody, int> touched = new Dictionary<Rigidbody, int>(ReferenceEqualityComparer.Instance);
 			HashSet<Rigidbody> grounded = new HashSet<Rigidbody>(ReferenceEqualityComparer.Instance);
