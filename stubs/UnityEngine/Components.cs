@@ -18,7 +18,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float nearClipPlane = 0.3f;
 		public Color backgroundColor;
@@ -49,7 +48,7 @@ namespace UnityEngine
 		public float length = 1;
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Linear }
 
 	public class AudioListener : Behaviour
 	{
@@ -62,7 +61,6 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1, pan, panLevel = 1, spread, minDistance = 1, dopplerLevel = 1;
 		public int priority = 128;
 		public bool loop, playOnAwake = true;
-		public AudioRolloffMode rolloffMode;
 		float until = -1;
 		bool looping;
 
@@ -83,7 +81,7 @@ namespace UnityEngine
 		public float length = 1;
 		float until = -1;
 		public bool isPlaying { get { return Time.time < until; } }
-		public bool Play() { until = Time.time + length; return true; }
+		public void Play() { until = Time.time + length; }
 		public void Stop() { until = -1; }
 	}
 }

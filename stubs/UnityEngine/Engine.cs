@@ -293,7 +293,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name);
 			buildingAsset = wasAsset;
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeSelf = src.activeSelf;
 			map[src] = go;
 			map[src.transform] = go.transform;
@@ -373,15 +372,6 @@ namespace UnityEngine
 		// One frame of dt seconds of real time.
 		public static void Frame(float dt) { Engine.Frame(dt); }
 		public static void Run(float seconds, float dt) { for (float t = 0; t < seconds; t += dt) Engine.Frame(dt); }
-		public static bool RunUntil(Func<bool> done, float maxSeconds, float dt)
-		{
-			for (float t = 0; t < maxSeconds; t += dt)
-			{
-				if (done()) return true;
-				Engine.Frame(dt);
-			}
-			return done();
-		}
 
 		// A button press as EZ GUI delivers it: the handler invoked by name on its script.
 		public static void Press(MonoBehaviour script, string method) { Engine.Send(script, method, null); }
@@ -390,7 +380,6 @@ namespace UnityEngine
 
 		// Input for the next frame.
 		public static void Touch(params Touch[] touches) { Input.next = touches; }
-		public static void Mouse(bool down, bool up, Vector3 position) { Input.nextMouseDown = down; Input.nextMouseUp = up; Input.mousePosition = position; }
 		public static void Key(KeyCode key) { Input.nextKey = key; }
 
 		// Everything gone (DontDestroyOnLoad included), scenes and prefabs forgotten, clock and services back to their start.

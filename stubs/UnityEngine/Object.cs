@@ -48,7 +48,6 @@ namespace UnityEngine
 		internal bool activeSelf = true, keepOnLoad, isAsset;
 		Transform trans;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -131,11 +130,9 @@ namespace UnityEngine
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 
 		// Engine side: the message to every script on this object (physics contacts and triggers).
@@ -156,17 +153,12 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
-		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
-		public AudioSource audio { get { return go.audio; } }
-		public Animation animation { get { return go.animation; } }
 		public HingeJoint hingeJoint { get { return go.hingeJoint; } }
 	}
 

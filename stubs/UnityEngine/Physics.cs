@@ -119,13 +119,12 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 
 		internal override void Bounds(out Vector3 c, out Vector3 e)
 		{
 			Vector3 s = Physics.Abs(transform.lossyScale);
-			c = transform.position + Vector3.Scale(center, transform.lossyScale);
+			c = transform.position;
 			float r = Mathf.Abs(radius) * Mathf.Max(s.x, Mathf.Max(s.y, s.z));
 			e = new Vector3(r, r, r);
 		}
@@ -144,7 +143,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -202,7 +200,6 @@ namespace UnityEngine
 					best = t;
 					hit.collider = col;
 					hit.distance = t;
-					hit.point = origin + d * t;
 				}
 			}
 			return hit.collider != null;

@@ -5,17 +5,15 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds, until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction { }
+	public sealed class Coroutine { }
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 	}
@@ -92,7 +90,7 @@ namespace UnityEngine
 		public static float dpi { get; internal set; } = 160;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -108,24 +106,21 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Touch[] next;
-		internal static bool nextMouseDown, nextMouseUp, mouseDown, mouseUp;
 		internal static KeyCode nextKey, key;
 
 		public static Touch[] touches { get; private set; } = new Touch[0];
-		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+		// No mouse on the device: its button is never down.
+		public static Vector3 mousePosition { get; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyDown(KeyCode k) { return k != KeyCode.None && key == k; }
 
 		// What the host set applies to exactly one frame.
 		internal static void NextFrame()
 		{
 			touches = next ?? new Touch[0];
-			mouseDown = nextMouseDown;
-			mouseUp = nextMouseUp;
 			key = nextKey;
 			next = null;
-			nextMouseDown = nextMouseUp = false;
 			nextKey = KeyCode.None;
 		}
 	}
