@@ -9,9 +9,7 @@ public static class IABAndroid
 {
 	// What the game asked, for tests and the host to read.
 	public static string publicKey;
-	public static int billingChecks;
 	public static List<string> purchaseRequests = new List<string>();
-	public static int restoreRequests;
 
 	// A check waiting for IABAndroidManager to answer.
 	internal static bool checkPending;
@@ -25,7 +23,6 @@ public static class IABAndroid
 	public static void startCheckBillingAvailableRequest()
 	{
 		Debug.Log("IABAndroid.startCheckBillingAvailableRequest");
-		billingChecks++;
 		checkPending = true;
 	}
 
@@ -39,7 +36,6 @@ public static class IABAndroid
 	public static void restoreTransactions()
 	{
 		Debug.Log("IABAndroid.restoreTransactions");
-		restoreRequests++;
 	}
 }
 
@@ -85,9 +81,7 @@ public class IABAndroidManager : MonoBehaviour
 		billingSupportedEvent = null;
 		answerNextFrame = false;
 		IABAndroid.publicKey = null;
-		IABAndroid.billingChecks = 0;
 		IABAndroid.purchaseRequests.Clear();
-		IABAndroid.restoreRequests = 0;
 		IABAndroid.checkPending = false;
 	}
 }

@@ -22,11 +22,9 @@ public class PackedSprite : MonoBehaviour
 
 	Rect uvs = new Rect(0f, 0f, 1f, 1f);
 	int curAnimIndex = -1;
-	bool animating;
 
-	// Host/test side: the index of the current animation (-1 before any), and whether it plays.
+	// Host/test side: the index of the current animation (-1 before any).
 	public int CurrentAnimIndex { get { return curAnimIndex; } }
-	public bool IsAnimating { get { return animating; } }
 
 	public Color Color
 	{
@@ -48,7 +46,6 @@ public class PackedSprite : MonoBehaviour
 			return;
 		}
 		curAnimIndex = index;
-		animating = true;
 	}
 
 	public void PlayAnim(string animName)
@@ -67,7 +64,6 @@ public class PackedSprite : MonoBehaviour
 	// Stops on the frame shown; the current animation stays.
 	public void StopAnim()
 	{
-		animating = false;
 	}
 
 	public Rect GetUVs()
@@ -109,9 +105,7 @@ public class UIButton : MonoBehaviour
 	public enum CONTROL_STATE
 	{
 		NORMAL,
-		OVER,
-		ACTIVE,
-		DISABLED
+		ACTIVE
 	}
 
 	public float width;
@@ -134,23 +128,19 @@ public class UIActionBtn : UIButton
 }
 
 /// <summary>
-/// Places its object at a position on the screen, relative to a screen edge or centre.
+/// Places its object at a position on the screen, from its bottom-left corner or its centre.
 /// </summary>
 public class EZScreenPlacement : MonoBehaviour
 {
 	public enum HORIZONTAL_ALIGN
 	{
 		NONE,
-		SCREEN_LEFT,
-		SCREEN_RIGHT,
 		SCREEN_CENTER
 	}
 
 	public enum VERTICAL_ALIGN
 	{
 		NONE,
-		SCREEN_TOP,
-		SCREEN_BOTTOM,
 		SCREEN_CENTER
 	}
 
@@ -168,19 +158,12 @@ public class EZScreenPlacement : MonoBehaviour
 	public void SetCamera()
 	{
 		Camera cam = Camera.main;
-		if (cam == null)
-			return;
-
 		float x = screenPos.x;
 		float y = screenPos.y;
 		if (relativeTo.horizontal == HORIZONTAL_ALIGN.SCREEN_CENTER)
 			x += Screen.width / 2f;
-		else if (relativeTo.horizontal == HORIZONTAL_ALIGN.SCREEN_RIGHT)
-			x += Screen.width;
 		if (relativeTo.vertical == VERTICAL_ALIGN.SCREEN_CENTER)
 			y += Screen.height / 2f;
-		else if (relativeTo.vertical == VERTICAL_ALIGN.SCREEN_TOP)
-			y += Screen.height;
 
 		transform.position = cam.ScreenToWorldPoint(new Vector3(x, y, screenPos.z));
 	}

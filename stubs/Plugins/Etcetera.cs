@@ -10,8 +10,6 @@ public static class EtceteraAndroid
 	public class Alert
 	{
 		public string title;
-		public string message;
-		public string[] buttons;
 	}
 
 	// What the game asked, for tests and the host to read: the alert on screen (null when none),
@@ -46,7 +44,7 @@ public static class EtceteraAndroid
 	internal static void Open(string title, string message, string[] buttons)
 	{
 		Debug.Log("Alert \"" + title + "\": " + message + " [" + string.Join(" | ", buttons) + "]");
-		openAlert = new Alert { title = title, message = message, buttons = buttons };
+		openAlert = new Alert { title = title };
 		alerts.Add(openAlert);
 	}
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 public static class FlurryAndroid
 {
 	public static string apiKey;
-	public static List<string> events = new List<string>();
 
 	public static void onStartSession(string key)
 	{
@@ -17,7 +16,6 @@ public static class FlurryAndroid
 	public static void logEvent(string eventName)
 	{
 		Debug.Log("Flurry: " + eventName);
-		events.Add(eventName);
 	}
 
 	public static void logEvent(string eventName, bool isTimed)
@@ -29,7 +27,6 @@ public static class FlurryAndroid
 	public static void Reset()
 	{
 		apiKey = null;
-		events.Clear();
 	}
 }
 
@@ -50,7 +47,7 @@ public static class MoPubAndroid
 	// Screen pixels per density-independent pixel.
 	public static float getScreenDensity()
 	{
-		return Screen.dpi > 0f ? Screen.dpi / 160f : 1f;
+		return Screen.dpi / 160f;
 	}
 
 	public static void createBanner(string adUnitId, int x, int y)
@@ -172,14 +169,12 @@ namespace com.openfeint.api.resource
 
 public static class ZaldeTec
 {
-	// A screen of 6.5 inches or more across; with no dpi known, 600 pixels or more on the short side.
+	// A screen of 6.5 inches or more across.
 	public static bool IsTablet()
 	{
 		float w = Screen.width;
 		float h = Screen.height;
-		if (Screen.dpi > 0f)
-			return System.Math.Sqrt(w * w + h * h) / Screen.dpi >= 6.5;
-		return System.Math.Min(w, h) >= 600f;
+		return System.Math.Sqrt(w * w + h * h) / Screen.dpi >= 6.5;
 	}
 }
 
