@@ -56,10 +56,10 @@ public class AmbientPlayer : MonoBehaviour
 			
 			int soundSelected = Random.Range(0, sounds.Length);
 			
-			// Rerolls a repeat unless it has already repeated twice. With a single clip, the loop
-			// exits because the cap is reached. An empty sounds array makes Random.Range return 0
-			// and the indexing throw.
-			while((repeatCount < 2 && lastSoundPlayed == soundSelected))
+			// Rerolls a clip that has just played twice in a row, so none plays more than twice
+			// running; a single clip has no other to play. An empty sounds array makes Random.Range
+			// return 0 and the indexing throw.
+			while((repeatCount >= 1 && lastSoundPlayed == soundSelected && sounds.Length > 1))
 			{
 				soundSelected = Random.Range(0, sounds.Length);
 			}
@@ -72,6 +72,7 @@ public class AmbientPlayer : MonoBehaviour
 			{
 				repeatCount = 0;
 			}
+			lastSoundPlayed = soundSelected;
 			
 			AudioClip audioClip = sounds[soundSelected];
 				

@@ -120,4 +120,34 @@ public class SoundTests : GameTest
 		Assert.True(GameManager.Instance.GetComponent<NPSoundPlayer>().audioSourceDictionary["garden ambience"].isPlaying);
 		Assert.Empty(Host.errors);
 	}
+
+	// AmbientPlayer: no clip plays more than twice running, and a single clip keeps playing. With no
+	// extra gap, the wait after a clip is 80% of its length, so the gaps tell the clips apart.
+	[Fact]
+	public void AmbientClipsPlayNoMoreThanTwiceRunningAndASingleClipRepeats()
+	{
+		AmbientPlayer mix = Scenes.Obj("Ambience").AddComponent<AmbientPlayer>(), single = Scenes.Obj("Wind").AddComponent<AmbientPlayer>();
+		mix.maxTimeBetweenSounds = single.maxTimeBetweenSounds = 0;
+		mix.sounds = new[] { new AudioClip(), new AudioClip { length = 2 } };
+		single.sounds = new[] { new AudioClip() };
+		Player.Frame();
+		List<AudioSource> sources = mix.GetComponentsInChildren<AudioSource>().Concat(single.GetComponentsInChildren<AudioSource>()).ToList();
+		bool[] was = new bool[4];
+		List<float>[] starts = { new List<float>(), new List<float>() };
+		for (float t = 0; t < 30; t += Player.dt)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				if (sources[i].isPlaying && !was[i]) starts[i / 2].Add(Time.realtimeSinceStartup);
+				was[i] = sources[i].isPlaying;
+			}
+			Player.Frame();
+		}
+		string clips = string.Concat(starts[0].Zip(starts[0].Skip(1), (a, b) => b - a < 1.2f ? "1" : "2"));
+		Assert.True(clips.Length > 15);
+		Assert.DoesNotContain("111", clips);
+		Assert.DoesNotContain("222", clips);
+		Assert.True(starts[1].Count > 30);
+		Assert.Empty(Host.errors);
+	}
 }
