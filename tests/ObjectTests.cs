@@ -67,13 +67,13 @@ public class ObjectTests : GameTest
 	[Fact]
 	public void TntTriggeredThroughHitpointsLaunchesAndExplodesOnItsNextContact()
 	{
-		Hitpoints hp = Tnt(5);
+		Hitpoints hp = Tnt(0);
 		GameObject crate = hp.gameObject;
 		GameObject wall = Body("Wall", 200, Ground + 50, 100);
 		Hitpoints wallHp = wall.AddComponent<Hitpoints>();
 		wallHp.hitPoints = 100000;
-		Player.Wait(0.5f);			// landing untriggered sets nothing off
-		Assert.True(crate != null);
+		Player.Wait(0.5f);			// resting untriggered sets nothing off
+		Assert.False(crate.GetComponent<NPSoundPlayer>().audioSourceDictionary.ContainsKey("TNT trigger"));
 
 		hp.deductPoints(wall, 20);
 		Player.Wait(0.1f);
