@@ -57,8 +57,7 @@ public class AchievementTests : GameTest
 			stages.SetLevelStarRating(1);
 		}
 		StartLevel(2, 20);
-		Player.Tap(new Vector2(Screen.width * 0.75f, Screen.height * 0.9f));
-		foreach (GameObject gnome in Scenes.LiveGnomes()) gnome.GetComponent<Hitpoints>().TriggerAction();
+		DestroyGnomes();
 		Assert.True(Player.WaitUntil(() => Scenes.GamePanels().CurrentPanel.name == "Game Complete", 5));
 		Assert.Contains(1444992, OpenFeintFacade.unlockedAchievements);
 		Assert.Empty(Host.errors);

@@ -58,6 +58,13 @@ public abstract class GameTest
 		return Scenes.sceneManager;
 	}
 
+	// The player's first touch (a tap on the sky), then every gnome's hitpoints run out.
+	protected static void DestroyGnomes()
+	{
+		Player.Tap(new Vector2(Screen.width * 0.75f, Screen.height * 0.9f));
+		foreach (GameObject g in Scenes.LiveGnomes()) g.GetComponent<Hitpoints>().TriggerAction();
+	}
+
 	// The game's plain singletons live for the process: run their constructor again on a cleared instance.
 	protected static T Fresh<T>() where T : class
 	{

@@ -233,13 +233,6 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// The player's first touch (a tap on the sky), then every gnome's hitpoints run out.
-	static void DestroyGnomes()
-	{
-		Player.Tap(new Vector2(Screen.width * 0.75f, Screen.height * 0.9f));
-		foreach (GameObject g in Scenes.LiveGnomes()) g.GetComponent<Hitpoints>().TriggerAction();
-	}
-
 	static int StarsShown()
 	{
 		int shown = 0;

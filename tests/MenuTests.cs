@@ -26,6 +26,9 @@ public class MenuTests : GameTest
 		return string.Concat(new[] { "1Star", "2Star", "3Star" }.Select(s => Scenes.Find(button, s).GetComponent<PackedSprite>().CurrentAnimIndex == 0 ? "*" : "-"));
 	}
 
+	// The text of the SpriteText named name under parent.
+	static string Text(GameObject parent, string name) { return Scenes.Find(parent, name).GetComponent<SpriteText>().Text; }
+
 	static bool Locked(int level) { return Scenes.Find(Scenes.levelButtons[level - 1].gameObject, "LockImage").renderer.enabled; }
 
 	[Fact]
@@ -135,7 +138,7 @@ public class MenuTests : GameTest
 		StartApp();
 		Player.Press(UI, "Play");
 		Player.BringIn(Scenes.menuPanels, "StageSelect");
-		Assert.Equal("5/189", Scenes.Find(Scenes.menuPanels.gameObject, "Total_Stars").GetComponent<SpriteText>().Text);
+		Assert.Equal("5/189", Text(Scenes.menuPanels.gameObject, "Total_Stars"));
 
 		// The level buttons follow the stage picked.
 		Player.Press(Scenes.stageButtons[1], "PlayStage");
@@ -283,13 +286,12 @@ public class MenuTests : GameTest
 		GameObject gameOver = Scenes.Find(AppDelegate.instance.gamePanelManagerObject, "GameOver");
 		GameObject buttons = Scenes.Find(gameOver, "Buttons"), offer = Scenes.Find(gameOver, "Offer");
 		NotificationManager notification = gameOver.GetComponent<NotificationManager>();
-		System.Func<SpriteText_Changer.Text_Type, string> text = type => Scenes.Find(offer, type.ToString()).GetComponent<SpriteText>().Text;
 		UI.BringInGameOver(true);
 		Player.Frame();
 		Assert.True(offer.active);
-		Assert.Equal("GET EVERYTHING", text(SpriteText_Changer.Text_Type.Notification_Title));
-		Assert.Equal("...", text(SpriteText_Changer.Text_Type.Notification_Price));
-		Assert.Contains(text(SpriteText_Changer.Text_Type.Description_Notification), Copy.NegVIP);
+		Assert.Equal("GET EVERYTHING", Text(offer, "Notification_Title"));
+		Assert.Equal("...", Text(offer, "Notification_Price"));
+		Assert.Contains(Text(offer, "Description_Notification"), Copy.NegVIP);
 
 		Player.Press(notification, "BuyNotification");
 		Assert.Equal(new[] { Prefix + "vip_pass" }, IABAndroid.purchaseRequests);
@@ -375,16 +377,15 @@ public class MenuTests : GameTest
 
 		GameObject panels = AppDelegate.instance.gamePanelManagerObject;
 		GameObject hud = Scenes.Find(panels, "Game HUD"), complete = Scenes.Find(panels, "Level Complete");
-		System.Func<GameObject, string, string> text = (parent, name) => Scenes.Find(parent, name).GetComponent<SpriteText>().Text;
 		GameObject skip = Scenes.Find(complete, "Skip");
 		Player.Frame();
-		Assert.Equal("10", text(hud, "Level_Num"));
-		Assert.Equal("2", text(hud, "Skips_Left"));
-		Assert.Equal("5/189", text(hud, "Total_Stars"));
+		Assert.Equal("10", Text(hud, "Level_Num"));
+		Assert.Equal("2", Text(hud, "Skips_Left"));
+		Assert.Equal("5/189", Text(hud, "Total_Stars"));
 
 		Player.Press(UI, "Pause");
 		Player.Frame();
-		Assert.Equal("LEVEL 10", text(Scenes.Find(panels, "Pause Panel"), "Level"));
+		Assert.Equal("LEVEL 10", Text(Scenes.Find(panels, "Pause Panel"), "Level"));
 		Player.Press(UI, "UnPause");
 
 		// Won: the complete panel shows "10", and Next rather than Skip since level 11 is now open.
