@@ -40,6 +40,8 @@ public class Camera2DTarget : MonoBehaviour
         // Nothing advances while paused, so a transition resumes where it stopped.
         if (GameManager.Instance.Paused)
             return;
+		if (autoZooming)
+			UpdateZoom();
 		if (!_transitionActive)
 			return;
 		if (targetObject == null && !useTargetPosition)
@@ -101,30 +103,35 @@ public class Camera2DTarget : MonoBehaviour
 	}
 	
 	float zoomSpeed = 1.0f;
+	float autoZoomTarget;
+	bool autoZooming = false;
 	public void AutoZoom(float zoomTo, float speed) {
-		targetZoom = zoomTo;
+		autoZoomTarget = zoomTo;
 		zoomSpeed = speed;
+		autoZooming = true;
 	}
 	
 	/// <summary>
-	/// Steps the zoom toward targetZoom at zoomSpeed units per second and snaps once it passes, so
-	/// it never overshoots.
+	/// Steps the zoom toward autoZoomTarget at zoomSpeed units per second and snaps once it passes,
+	/// so it never overshoots; the auto zoom ends there.
 	/// </summary>
 	void UpdateZoom() {
 		float zoom = mainCamera.orthographicSize;
-		if(targetZoom > zoom) {
+		if(autoZoomTarget > zoom) {
 			zoom += zoomSpeed * Time.deltaTime;
-			if(zoom >= targetZoom) {
-				zoom = targetZoom;
+			if(zoom >= autoZoomTarget) {
+				zoom = autoZoomTarget;
 			}
 		} else {
 			zoom -= zoomSpeed * Time.deltaTime;
 
-			if(zoom <= targetZoom) {
-				zoom = targetZoom;
+			if(zoom <= autoZoomTarget) {
+				zoom = autoZoomTarget;
 			}
 		}
 		mainCamera.orthographicSize = zoom;
+		if (zoom == autoZoomTarget)
+			autoZooming = false;
 	}
 
 	/// <summary>
@@ -145,15 +152,15 @@ public class Camera2DTarget : MonoBehaviour
 		modifyZoomIndependantly = false;
 		modifyZoom = true;
 		targetZoom = orthographicSize;
+		// The target zoom is raised to the closest allowed zoom-in, e.g. 500 becomes 640.
+		if (targetZoom < CameraAdditions.maximumZoomIn)
+			targetZoom = CameraAdditions.maximumZoomIn;
 
 		originalOrthographicSize = camera.orthographicSize;
 		if (originalOrthographicSize == targetZoom)
 			modifyZoom = false;
 		else
 		{
-			// The target zoom is raised to the closest allowed zoom-in, e.g. 500 becomes 640.
-			if (targetZoom < CameraAdditions.maximumZoomIn)
-				targetZoom = CameraAdditions.maximumZoomIn;
 			if (modifyPosition)
 			{
 				float distanceDiff = Math.Abs(Vector3.Distance(originalPosition, targetPosition));

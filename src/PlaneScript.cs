@@ -605,6 +605,8 @@ public class PlaneScript : MonoBehaviour
 		if (kick_out_with_touch_up) {
 			launchPlane(lastTouchPosition);
 			forcedLaunch = true;
+			// The flight starts now, with the finger still down.
+			_flickingInProgress = false;
 			
 			GameManager.Instance.PlaneLaunched(this);
 		}
@@ -627,8 +629,8 @@ public class PlaneScript : MonoBehaviour
 		Camera cam = GameManager.Instance.sceneManager.mainCamera;
 		Vector3 spawn_point = GameManager.Instance.sceneManager.planeSpawnPosition;
 		
-		//Get the world coordinates of the entire camera from the get go, and adjust the threshold
-		//based on how close or far away the camera is zoomed in
+		//Get the world coordinates of the entire camera at full zoom-in, so the threshold does not
+		//change with how close or far away the camera is zoomed in
 		float height = cam.CameraHeightInWorldCoordinates(CameraAdditions.maximumZoomIn, CameraAdditions.screenHeight);
 		float halfHeight = height / 2.0f;
 		

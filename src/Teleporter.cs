@@ -20,7 +20,7 @@ public class Teleporter : MonoBehaviour
 
 	private Vector3 direction;
 
-	private bool forceActive = true;
+	private bool forceActive = false;
 	
 	public void Awake()
 	{

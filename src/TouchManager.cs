@@ -117,7 +117,7 @@ public class TouchManager : MonoBehaviour
 				NPTouch npTouch = updateExistingTouchFromTouch(touch, key);
 			
 				//there was no touch for this key so we're done
-				retVal = HandleTouch(npTouch, key);
+				retVal |= HandleTouch(npTouch, key);
 			}
 		} // for each touch
       

@@ -155,6 +155,21 @@ public class LevelTests : GameTest
 			}
 			Assert.True(Player.WaitUntil(() => plane == null, 10));
 		}
+
+		// Dragged past the view's right edge, the plane is launched and flies with the finger still down.
+		level = StartLevel(0, 1);
+		Player.Wait(1.5f);
+		PlaneScript held = level.plane.GetComponent<PlaneScript>();
+		Player.Touch(TouchPhase.Began, Scenes.ToScreen(held.transform.position));
+		Player.Wait(1);
+		Vector2 start = Scenes.ToScreen(held.transform.position - new Vector3(0, held.paddingAboveTouch, 0));
+		for (int px = 100; !held.flightInProgress && px <= 800; px += 100) Player.Touch(TouchPhase.Moved, start + new Vector2(px, 0));
+		Assert.Equal(2, level.numberOfPlanes);
+		float launchedAt = held.transform.position.x;
+		for (int i = 0; i < 10; i++) Player.Touch(TouchPhase.Stationary, start + new Vector2(800, 0));
+		Assert.True(held.transform.position.x > launchedAt + 50);
+		Player.Touch(TouchPhase.Ended, start + new Vector2(800, 0));
+		Assert.Equal(2, level.numberOfPlanes);
 		Assert.Empty(Host.errors);
 	}
 
@@ -365,6 +380,20 @@ public class LevelTests : GameTest
 		Player.Tap(new Vector2(Screen.width * 0.5f, Screen.height * 0.9f));
 		Assert.True(away > 500);
 		Assert.True(Player.WaitUntil(() => Mathf.Abs(camera.position.x) < 10, 5));
+
+		// Camera2DTarget: a move in place asking for more than the closest zoom, already there, is
+		// no transition; AutoZoom zooms at its speed; the plane's top limit stays at full zoom-in.
+		Camera cam = Scenes.levelCamera;
+		Camera2DTarget target = camera.GetComponent<Camera2DTarget>();
+		target.MoveTo(camera.position, 500);
+		Player.Frame();
+		Assert.False(target.transitionActive);
+		Assert.Equal(640f, cam.orthographicSize);
+		target.AutoZoom(1000, 720);
+		Player.Wait(0.25f);
+		Assert.InRange(cam.orthographicSize, 700, 999);
+		Assert.True(Player.WaitUntil(() => cam.orthographicSize == 1000, 1));
+		Assert.Equal(1280f, cam.CameraHeightInWorldCoordinates(640, 640));
 		Assert.Empty(Host.errors);
 	}
 
@@ -422,6 +451,12 @@ public class LevelTests : GameTest
 		Fingers(TouchPhase.Moved, new Vector2(0, y), new Vector2(960, y));
 		Assert.Equal(640f, cam.orthographicSize);
 		Fingers(TouchPhase.Ended, new Vector2(0, y), new Vector2(960, y));
+
+		// A pinch with the second finger held still zooms as well.
+		Fingers(TouchPhase.Began, new Vector2(80, y), new Vector2(880, y));
+		Host.Touch(new Touch(0, TouchPhase.Moved, new Vector2(480, y), 1), new Touch(1, TouchPhase.Stationary, new Vector2(880, y), 1));
+		Player.Frame();
+		Assert.True(cam.orthographicSize > 1000);
 		Assert.Empty(Host.errors);
 	}
 }

@@ -150,6 +150,15 @@ public class ObjectTests : GameTest
 		// The exit does not pull it back in: it falls out under gravity.
 		Player.Wait(0.5f);
 		Assert.True(ball.transform.position.y < -150);
+
+		// One not enabled on start lets a ball fall through it.
+		GameObject off = Trigger("Teleporter off", null, 600, 600);
+		off.transform.position = new Vector3(-1200, 0, 0);
+		off.AddComponent<Teleporter>().enabledOnStart = false;
+		GameObject stone = Body("Stone", -1200, 120, 20);
+		smallest = 1;
+		Assert.True(Player.WaitUntil(() => { smallest = Mathf.Min(smallest, stone.transform.localScale.x); return stone.transform.position.y < -250; }, 3));
+		Assert.Equal(1f, smallest);
 		Assert.Empty(Host.errors);
 	}
 

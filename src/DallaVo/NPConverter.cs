@@ -61,11 +61,11 @@ namespace DallaVo
 		}
 	
 		/// <summary>
-		/// The orthographicSize argument is not read; the camera's current size is used instead.
+		/// As above, at the given orthographicSize instead of the camera's current size.
 		/// </summary>
 		public static float CameraHeightInWorldCoordinates(this Camera camera, float orthographicSize, float screenHeight)
 		{
-			var worldUnitsPerPixel = camera.orthographicSize * 2 / camera.pixelHeight;
+			var worldUnitsPerPixel = orthographicSize * 2 / camera.pixelHeight;
 	        return worldUnitsPerPixel * screenHeight;
 		}
 	
