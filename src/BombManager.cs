@@ -65,8 +65,9 @@ public class BombManager : NPTouchComponent
 	{
 		bombArray.Remove(bomb);
 		
-		// update ui
-		AppDelegate.instance.UI_Helper.SetDetonatorAlpha(0.2f);
+		// update ui: dimmed once no bomb is left to detonate
+		if (bombArray.Count == 0)
+			AppDelegate.instance.UI_Helper.SetDetonatorAlpha(0.2f);
 	}
 	
 	/// <summary>

@@ -60,7 +60,7 @@ public class CameraLookAtMe : MonoBehaviour
                 bool isPlane = (g.tag == "Plane") ? true : false;
                 // Only one of left or right grows per object, and a plane widens the left side by
                 // only 80 units.
-                if (pos.x - objectDimensionsMargin < left)
+                if (pos.x - (isPlane ? cameraMargin : objectDimensionsMargin) < left)
                     left = pos.x - (isPlane ? cameraMargin : objectDimensionsMargin);
                 else if (pos.x + objectDimensionsMargin > right)
                     right = pos.x + objectDimensionsMargin;
@@ -176,9 +176,8 @@ public class CameraLookAtMe : MonoBehaviour
     private Vector3 InterpToTargetPosition(Vector3 targetPosition)
     {
         Vector3 currentPosition = transform.position;
-        // Only moves when both x and y differ, so a target matching on one axis leaves the camera
-        // in place.
-        if (targetPosition.x != currentPosition.x && targetPosition.y != currentPosition.y)
+        // Moves when either x or y differs; an axis already on target stays there.
+        if (targetPosition.x != currentPosition.x || targetPosition.y != currentPosition.y)
         {
             Vector3 newPos = Vector3.Lerp(currentPosition, targetPosition, Time.deltaTime * 2.0f);
             newPos.z = currentPosition.z;

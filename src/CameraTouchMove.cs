@@ -145,10 +145,10 @@ public class CameraTouchMove : NPTouchComponent {
 		if(oldOrthographicSize   !=cameraOrthoSize){
             	bool zoomingOut = oldOrthographicSize < cameraOrthoSize;
 			
-			// Runs before the new size is applied, so the bounds are measured with the old view
+			// Runs after the new size is applied, so the bounds are measured with the new view
 			// size.
-			ValidateZoomPosition(zoomingOut, oldOrthographicSize);
 			mainCamera.orthographicSize = cameraOrthoSize ;
+			ValidateZoomPosition(zoomingOut, oldOrthographicSize);
 			GameManager.Instance.currentZoomLevel = cameraOrthoSize;
 		}
 	}

@@ -244,7 +244,7 @@ public class PlaneScript : MonoBehaviour
 
                 } else {
 
-                    planeAngle -= 10 * Time.deltaTime;
+                    planeAngle += 10 * Time.deltaTime;
 
                     if (planeAngle > 0) {
                         planeAngle = 0;
@@ -257,7 +257,7 @@ public class PlaneScript : MonoBehaviour
                 if (planeAngle > flickTargetAngle) {
                     planeAngle = flickTargetAngle;
                 }
-            } else {
+            } else if (flickTargetAngle < 0) {
                 if (planeAngle < flickTargetAngle) {
                     planeAngle = flickTargetAngle;
                 }

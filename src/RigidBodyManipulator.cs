@@ -17,9 +17,8 @@ public class RigidBodyManipulator : MonoBehaviour
 		if (GameManager.Instance.Paused )return;
 
 
-		// Adds a Rigidbody once the collision count goes above 4. Update keeps running after that,
-		// so the condition stays true on later frames.
-		if (this.collisionReaction  && this.collisionReaction.DEBUGCollisionCount > 4)
+		// Adds a Rigidbody once the collision count goes above 4, unless the object already has one.
+		if (this.collisionReaction  && this.collisionReaction.DEBUGCollisionCount > 4 && this.rigidbody == null)
 		{
 			this.gameObject.gameObject.AddComponent("Rigidbody");
 		}
