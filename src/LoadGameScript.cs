@@ -107,6 +107,8 @@ public class LoadGameScript : MonoBehaviour
 
 	IEnumerator LoadLevelWithProgress() 
     {
+        // Kept through the load, so this coroutine goes on once the new scene is in.
+        DontDestroyOnLoad(gameObject);
         AsyncOperation async = Application.LoadLevelAsync(sceneToLoad);
 
         while (!async.isDone) 
@@ -119,5 +121,6 @@ public class LoadGameScript : MonoBehaviour
         {
             AdManager.PauseAd(true);
         }
+        Destroy(gameObject);
     }
 }

@@ -50,6 +50,9 @@ public sealed class StageManager : SingletonBase<StageManager>
     // number of skips Pervasive by default
     int    numSkips;
 
+    // "FirstPlay" as saved before this run marked it
+    int    firstPlayGame;
+
     // game data
     private int     numberOfStages      = 5;
     /// <summary>
@@ -72,7 +75,7 @@ public sealed class StageManager : SingletonBase<StageManager>
     private StageManager()
     {
 		// fore first install game give me three skips
-		int firstPlayGame = PlayerPrefs.GetInt("FirstPlay");
+		firstPlayGame = PlayerPrefs.GetInt("FirstPlay");
 		if(firstPlayGame == 0) 
 		{
 			NumSkips = 3;
@@ -250,8 +253,6 @@ public sealed class StageManager : SingletonBase<StageManager>
 
     public bool GetFirstPlay() 
     {
-        int firstPlayGame = PlayerPrefs.GetInt("FirstPlay");
-
         // if it's first play
         if(firstPlayGame < 1) 
         {

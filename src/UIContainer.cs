@@ -12,7 +12,7 @@ public class UIContainer : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		if (toBeUsedInGame){
-			uiCamera.tag = string.Empty;
+			uiCamera.tag = "Untagged";
 
 			// Checking active first avoids walking the whole hierarchy when nothing needs to
 			// change.

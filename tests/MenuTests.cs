@@ -42,10 +42,12 @@ public class MenuTests : GameTest
 		Assert.NotNull(IABAndroid.publicKey);
 		Assert.Equal(3, StageManager.Instance.NumSkips);
 		Assert.Equal(3, PlayerPrefs.GetInt("NumSkips"));
+		Assert.True(StageManager.Instance.GetFirstPlay());
 
-		// A later start keeps the saved count.
+		// A later start keeps the saved count, and is no first play.
 		StageManager.Instance.NumSkips = 1;
 		Assert.Equal(1, Fresh<StageManager>().NumSkips);
+		Assert.False(StageManager.Instance.GetFirstPlay());
 		Assert.Empty(Host.errors);
 	}
 

@@ -51,15 +51,18 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void CurrencyIsNeverSpentDownToZero()
+	public void CurrencyIsSpentDownToZeroButNeverBelow()
 	{
 		CurrencyManager.AddCurrency(10);
-		Assert.False(CurrencyManager.CanSpendCurrency(10));
-		CurrencyManager.RemoveCurrency(10);
+		Assert.False(CurrencyManager.CanSpendCurrency(11));
+		CurrencyManager.RemoveCurrency(11);
 		Assert.Equal(10, CurrencyManager.GetCurrency());
 		CurrencyManager.RemoveCurrency(9);
 		Assert.Equal(1, CurrencyManager.GetCurrency());
-		Assert.Equal(1, PlayerPrefs.GetInt("CurrencyManager_Currency"));
+		Assert.True(CurrencyManager.CanSpendCurrency(1));
+		CurrencyManager.RemoveCurrency(1);
+		Assert.Equal(0, CurrencyManager.GetCurrency());
+		Assert.Equal(0, PlayerPrefs.GetInt("CurrencyManager_Currency"));
 	}
 
 	[Fact]

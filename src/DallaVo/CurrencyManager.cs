@@ -35,9 +35,9 @@ namespace DallaVo
         {
             GetCurrencyFromDataSource ();
 
-            // Strict greater-than: a purchase that would leave exactly 0 is refused. With 10 held,
-            // spending 10 fails and spending 9 works.
-            if (currencyAmount - currency > 0) {		
+            // A purchase may spend the balance down to 0, never below. With 10 held, spending 10
+            // works and spending 11 fails.
+            if (currencyAmount - currency >= 0) {		
                 currencyAmount = currencyAmount - currency;
                 PlayerPrefs.SetInt ("CurrencyManager_Currency", currencyAmount);
             }
@@ -52,9 +52,9 @@ namespace DallaVo
         public static bool CanSpendCurrency (int currency)
         {
             GetCurrencyFromDataSource ();
-            // Uses the same strict rule as RemoveCurrency, so the two agree on whether a spend
+            // Uses the same rule as RemoveCurrency, so the two agree on whether a spend
             // goes through.
-            return (currencyAmount - currency > 0);
+            return (currencyAmount - currency >= 0);
         }
     }
 }
