@@ -45,8 +45,7 @@ public class PackedSprite_Changer : MonoBehaviour
 			break;
 
 			case Anim_Type.HotShop_Anim:
-			// With no hot shop item yet, the wait coroutine is started, but it only handles
-			// Current_Stage, so this sprite keeps its frame.
+			// With no hot shop item yet, the wait coroutine plays its frame once one is set.
 			if(!ShopManager.Instance.CurrentHotShopItem)
 				StartCoroutine("DelayAnimChange");
 			else
@@ -132,6 +131,13 @@ public class PackedSprite_Changer : MonoBehaviour
 		   
 			animSprite.PlayAnim(StageManager.Instance.CurrentStage);
 
+			break;
+
+			case Anim_Type.HotShop_Anim:
+			while(!ShopManager.Instance.CurrentHotShopItem)
+				yield return null;
+
+			animSprite.PlayAnim((int) ShopManager.Instance.CurrentHotShopItem.shopItemType);
 			break;
 		}
 	}

@@ -3,7 +3,7 @@ using DallaVo;
 
 public class ScreenAwake : MonoBehaviour
 {
-    private string screenName;
+    public string screenName;
     
     void Awake()
     { SetScreenPrefs(); }

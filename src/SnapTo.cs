@@ -5,7 +5,7 @@ public class SnapTo : MonoBehaviour {
 	// so we don't bounce back to last snapped position each time we switch panels
     static int index = 0;
 	
-	void Start()
+	void Awake()
 	{ index = PlayerPrefs.GetInt("SnappedIndex"); }
 	
 	void OnEnable()

@@ -13,7 +13,7 @@ public class UIScript_Menu : MonoBehaviour
 		for( int i=0;i<chars.Length;i++ )
 		{
 			if( char.IsNumber( chars[i] ) )
-				temp += (int)char.GetNumericValue( chars[i] );
+				temp = temp * 10 + (int)char.GetNumericValue( chars[i] );
 			else
 				break;
 		}
