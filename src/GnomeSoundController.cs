@@ -69,8 +69,8 @@ public class GnomeSoundController : MonoBehaviour
 		{
 			bool playedMumble = false;
 			
-			// The very first round waits until more than one gnome is registered.
-			if(gnomes.Count > 1 || !firstMumble)
+			// The very first round waits until a gnome is registered.
+			if(gnomes.Count > 0 || !firstMumble)
 			{
 				playedMumble = PlayMumble();
 			}

@@ -54,18 +54,15 @@ public class SoundManager : MonoBehaviour
 			PlayerPrefs.SetInt(soundOnKey, _soundOn ? 1 : 0);
 		}
 		// update the listener
-		if (audioListener)
-		{	
-			// Sound on/off is applied through the global listener volume, muting every source at
-			// once.
-			if (_soundOn)
-			{
-				AudioListener.volume = 1;
-			}
-			else
-			{
-				AudioListener.volume = 0;
-			}
+		// Sound on/off is applied through the global listener volume, muting every source at
+		// once, whether or not a camera's listener was found.
+		if (_soundOn)
+		{
+			AudioListener.volume = 1;
+		}
+		else
+		{
+			AudioListener.volume = 0;
 		}
 	}
 
