@@ -185,7 +185,7 @@ public class Camera2DTarget : MonoBehaviour
 		bool zoomComplete = false;
 		
 		float distance = 0;
-		float distanceLeft = 0;
+		float distanceCovered = 0;
 		if (modifyPosition)
 		{
 			Vector3 _targetPosition = targetPosition;
@@ -196,7 +196,7 @@ public class Camera2DTarget : MonoBehaviour
 			// movement eases out and never reaches the target exactly.
 			Vector3 newPos = Vector3.Lerp(currentPosition, _targetPosition, Time.deltaTime * 3.0f);
 			
-			distanceLeft = Vector3.Distance(originalPosition, newPos);
+			distanceCovered = Vector3.Distance(originalPosition, newPos);
             distance = Vector3.Distance(originalPosition, targetPosition);
 			
 			// Prevents division by zero when the zoom is scaled by distance travelled.
@@ -207,7 +207,7 @@ public class Camera2DTarget : MonoBehaviour
 			transform.position = newPos;
 			
 			// Done once within 10 units of the target, since the easing never arrives exactly.
-			if(distance - distanceLeft < 10) {
+			if(distance - distanceCovered < 10) {
 				positionComplete = true;	
 			}
 		}
@@ -216,11 +216,11 @@ public class Camera2DTarget : MonoBehaviour
 		{
 			float currentZoom = camera.orthographicSize;
 			
-			if (modifyPosition && (false == modifyZoomIndependantly))
+			if (modifyPosition && !modifyZoomIndependantly)
 			{
 				// Zoom follows the share of the distance covered; e.g. halfway through a move from
 				// 1000 to 640 gives 820.
-				float factor = distanceLeft / distance;
+				float factor = distanceCovered / distance;
 				if(currentZoom > targetZoom) {
 					currentZoom = targetZoom + (1-factor) * (originalOrthographicSize - targetZoom);
 				} else {
@@ -254,8 +254,8 @@ public class Camera2DTarget : MonoBehaviour
 			else 
 			{
 				float zoomFull = targetZoom - originalOrthographicSize;
-				float zoomLeft = currentZoom - originalOrthographicSize;
-				float zoomNorm = zoomLeft / zoomFull;
+				float zoomDone = currentZoom - originalOrthographicSize;
+				float zoomNorm = zoomDone / zoomFull;
 				if(zoomNorm < .1f) {
 					zoomNorm = .1f;	
 				}

@@ -57,7 +57,7 @@ public class CameraLookAtMe : MonoBehaviour
             }
             else
             {
-                bool isPlane = (g.tag == "Plane") ? true : false;
+                bool isPlane = g.tag == "Plane";
                 // Only one of left or right grows per object, and a plane widens the left side by
                 // only 80 units.
                 if (pos.x - (isPlane ? cameraMargin : objectDimensionsMargin) < left)
@@ -88,7 +88,7 @@ public class CameraLookAtMe : MonoBehaviour
         float xDiff = right - left;
         float yDiff = up - down;
         // The larger of the two sizes makes sure both the width and the height fit on screen.
-        float orthographicSize = (Mathf.Max(DallaVo.NPConverter.CameraOrthographicSizeFromWorldHeight(this.camera, CameraAdditions.screenHeight, yDiff), DallaVo.NPConverter.CameraOrthographicSizeFromWorldWidth(this.camera, CameraAdditions.screenWidth, xDiff)));
+        float orthographicSize = Mathf.Max(DallaVo.NPConverter.CameraOrthographicSizeFromWorldHeight(this.camera, CameraAdditions.screenHeight, yDiff), DallaVo.NPConverter.CameraOrthographicSizeFromWorldWidth(this.camera, CameraAdditions.screenWidth, xDiff));
         
         if (orthographicSize < CameraAdditions.maximumZoomIn)
             orthographicSize = CameraAdditions.maximumZoomIn;
@@ -98,22 +98,20 @@ public class CameraLookAtMe : MonoBehaviour
 
 
 
-        Vector3 interpToPosition = InterpToTargetPosition(position);
-        this.transform.position = interpToPosition;
-        float interpNewOrthograpicSize = InterpToNewOrthographicSize(orthographicSize);
-        this.camera.orthographicSize = interpNewOrthograpicSize;
+        this.transform.position = InterpToTargetPosition(position);
+        this.camera.orthographicSize = InterpToNewOrthographicSize(orthographicSize);
         position = transform.position;
         
         
         float screenHeightInWorldUnits = DallaVo.NPConverter.CameraHeightInWorldCoordinates(this.camera, CameraAdditions.screenHeight);
-        float screenHeight = screenHeightInWorldUnits / 2.0f;
-        float cameraBottom = position.y - screenHeight;
+        float halfScreenHeight = screenHeightInWorldUnits / 2.0f;
+        float cameraBottom = position.y - halfScreenHeight;
         float cameraStopLimitY = cameraAdditions.maxYPosLookingDown;
 
         // Only the bottom limit is applied here, after easing, so the camera never shows below it.
         if (cameraBottom < cameraStopLimitY)
         {
-            position.y = cameraStopLimitY + screenHeight;
+            position.y = cameraStopLimitY + halfScreenHeight;
             this.transform.position = position;
         }
         
@@ -146,13 +144,13 @@ public class CameraLookAtMe : MonoBehaviour
         float dif = currentOrthographicSize - orthographicSize;
         if (currentOrthographicSize != orthographicSize)
         {
-            bool isSubtracting = (currentOrthographicSize < orthographicSize) ? true : false;
+            bool isGrowing = currentOrthographicSize < orthographicSize;
             // Each frame closes a share of the gap, dif times 10 times deltaTime, and the result
             // is clamped so it never passes the target.
             zoomingAcceleration = dif * 10 * Time.deltaTime;
             interpToOrthographicSize -= zoomingAcceleration;
             
-            if (isSubtracting)
+            if (isGrowing)
             {
                 if(interpToOrthographicSize > orthographicSize)
                 {
@@ -216,12 +214,12 @@ public class CameraLookAtMe : MonoBehaviour
     /// </summary>
     private float NumberOfObjectsOnScreen(Vector3 cameraPosition, float visibleWorldHeight, float visibleWorldWidth, float padding)
     {
-        float cameraWidth = visibleWorldWidth / 2;
-        float cameraHeight = visibleWorldHeight / 2;
-        float left = cameraPosition.x - cameraWidth;
-        float right = cameraPosition.x + cameraWidth;
-        float bottom = cameraPosition.y - cameraHeight;
-        float top = cameraPosition.y + cameraHeight;
+        float halfWidth = visibleWorldWidth / 2;
+        float halfHeight = visibleWorldHeight / 2;
+        float left = cameraPosition.x - halfWidth;
+        float right = cameraPosition.x + halfWidth;
+        float bottom = cameraPosition.y - halfHeight;
+        float top = cameraPosition.y + halfHeight;
         float objectsCounted = 0;
         foreach (GameObject g in objectsToLookAt)
         {

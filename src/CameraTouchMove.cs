@@ -123,7 +123,7 @@ public class CameraTouchMove : NPTouchComponent {
 	/// </summary>
 	void updateZoomWithTouch (NPTouch touch1, NPTouch touch2){
         float touchDistance = Vector3.Distance(touch1.position, touch2.position);
-        float maxTouchDistance = (float)Screen.width * .8f;
+        float maxTouchDistance = Screen.width * .8f;
 		float interp            = touchDistance / maxTouchDistance; //0-1.5 ish
 		float orthoDistance     = maximumZoomOut - maximumZoomIn;
 		// Example: range 2..10 (orthoDistance 8), reference taken at spread 0.5 with size 6
@@ -245,13 +245,13 @@ public class CameraTouchMove : NPTouchComponent {
 			screenPoint.x = currentX;
 			screenPoint.y = currentY;
 		
-            Vector3 curScreenPoint = mainCamera.ScreenToWorldPoint(screenPoint);
+            Vector3 currentWorldPoint = mainCamera.ScreenToWorldPoint(screenPoint);
             
 			// worldPoint is fixed at touch-down. Because the camera moves each frame, the same
 			// finger position maps to a new world point, and the difference gives the per-frame
 			// drag.
-			float currDiffX = (curScreenPoint.x - worldPoint.x);
-			float currDiffY = (curScreenPoint.y - worldPoint.y);
+			float currDiffX = (currentWorldPoint.x - worldPoint.x);
+			float currDiffY = (currentWorldPoint.y - worldPoint.y);
 			
 			// Remembers whether the drag was mostly horizontal, so touchUp can drop the vertical
 			// fling.
@@ -347,7 +347,7 @@ public class CameraTouchMove : NPTouchComponent {
 
         // Direction is taken before deceleration, because velocity may be zeroed below and the
         // edge checks need the direction of travel.
-        bool velocityIsPositive = velocity.x > 0 ? true : false;
+        bool velocityIsPositive = velocity.x > 0;
 
         //decrease velocity if it is not zero ( a value but ... )
         if (velocity.x != 0)
@@ -437,7 +437,7 @@ public class CameraTouchMove : NPTouchComponent {
             cameraPosition.y += velocity.y * Time.deltaTime;
         }
 
-        bool velocityIsNegative = velocity.y < 0 ? true : false;
+        bool velocityIsNegative = velocity.y < 0;
 
         //decrease velocity if it is not zero ( a value but ... )
         if (velocity.y != 0)
@@ -936,7 +936,7 @@ public class CameraTouchMove : NPTouchComponent {
 	
 	void setZoomReferencePoint (NPTouch touch1, NPTouch touch2) {
 		float touchDistance = Vector3.Distance(touch1.position, touch2.position);
-		float maxTouchDistance = (float)Screen.width * .8f;
+		float maxTouchDistance = Screen.width * .8f;
 		originalScreenInterp = touchDistance / maxTouchDistance; //0-1.5 ish
 		originalZoomInterp   = GameManager.Instance.sceneManager.mainCamera.orthographicSize - maximumZoomIn;
 	}

@@ -11,7 +11,7 @@ public class SnapTo : MonoBehaviour {
 	void OnEnable()
 	{
 		if( index == 0 )
-            GetComponent<UIScrollList>().ScrollToItem((1), 0f);
+            GetComponent<UIScrollList>().ScrollToItem(1, 0f);
 		else
 			GetComponent<UIScrollList>().ScrollToItem(index, 0f);
 	}
