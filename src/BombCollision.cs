@@ -37,14 +37,14 @@ public class BombCollision : MonoBehaviour {
 		if (timeToForceExplode <= 0 || needToExplode == true) {
 			InternalExplode();
 		} else if (hasExploded == false) {
-			float push = gameObject.rigidbody.velocity.magnitude;
-			currentVelocity = push;
-			float push2 = gameObject.rigidbody.angularVelocity.magnitude;
-			currentAngularVelocity = push2;
+			float speed = gameObject.rigidbody.velocity.magnitude;
+			currentVelocity = speed;
+			float angularSpeed = gameObject.rigidbody.angularVelocity.magnitude;
+			currentAngularVelocity = angularSpeed;
 			
 			// Both linear and angular speed must fall below their limits, so a bomb still spinning
 			// in place does not go off.
-			if (push < explodeVelocity && push2 < angularExplodeVelocity) {
+			if (speed < explodeVelocity && angularSpeed < angularExplodeVelocity) {
 				InternalExplode();
 			}
 		}
@@ -77,18 +77,18 @@ public class BombCollision : MonoBehaviour {
 		foreach (Collider col in cols) {
 			Vector3 closestPoint = col.ClosestPointOnBounds(explodePos);
 			if (col.rigidbody) {
-				bool add = false;
+				bool excluded = false;
 				// Bodies whose tag matches an entry in this list get no push, but they still take
 				// hitpoint damage below.
 				if (excludedFromForceTags.Count > 0) {
 					foreach (string excludedTag in excludedFromForceTags) {
 						if (col.gameObject.tag == excludedTag) {
-							add = true;
+							excluded = true;
 						}
 					}
 				}
 				
-				if (add == false) {
+				if (excluded == false) {
 					col.rigidbody.AddExplosionForce(power,explodePos,forceRadius,forceRadius/1000f);
 				}
 

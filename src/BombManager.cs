@@ -92,8 +92,7 @@ public class BombManager : NPTouchComponent
 
 	public void Detonate()
 	{
-		int flameCount = bombArray.Count;
-		if (flameCount>0)
+		if (bombArray.Count>0)
 		{
 			// Only the oldest tracked bomb is detonated per call.
 			GameObject bomb = (GameObject)bombArray[0];	
@@ -128,9 +127,9 @@ public class BombManager : NPTouchComponent
 		{
 			// Explode must not remove the bomb from bombArray during this loop, or enumeration
 			// throws.
-			foreach(GameObject gameObject in bombArray)
+			foreach(GameObject bomb in bombArray)
 			{
-				BombCollision bc = gameObject.GetComponent<BombCollision>();
+				BombCollision bc = bomb.GetComponent<BombCollision>();
 				if (bc)
 				{
 					bc.Explode();

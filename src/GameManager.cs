@@ -532,7 +532,7 @@ public class GameManager : MonoBehaviour {
 		
 		// The level counts as settled only after at least two separate FixedUpdate steps have
 		// found everything slow enough; one quiet step alone is not enough.
-		bool allAsleep = sleepCounter >= 2f ? true : false;
+		bool allAsleep = sleepCounter >= 2f;
 		
 		if (!allAsleep) {
 			allAsleep = IsEveryThingMovingSlowEnoughToSleepInThisArray(rigidBodies);
@@ -677,8 +677,7 @@ public class GameManager : MonoBehaviour {
 		// Lets the next MoveCameraToPlanesWhenObjectsSleep fade in a new plane.
 		loadedNextPlane = false;
 		
-		GameObject go = planeScript.gameObject;
-		rigidBodies.Add(go);
+		rigidBodies.Add(planeScript.gameObject);
 		AddObjectToLookAt(planeScript.gameObject);
 		cameraLookAtMe.maxPositionChangeSpeed = 40f;
 		cameraLookAtMe.slowDownCameraMovement = false;

@@ -65,8 +65,7 @@ public class PlaneManager : NPTouchComponent
 	public void DestroyPlane (GameObject plane) {
 		PlaneScript planeScript = plane.GetComponent<PlaneScript>();
 		if (planeScript != null) {
-			float distanceTravelled = planeScript.distanceTravelled;
-			totalDistanceTravelled += distanceTravelled;
+			totalDistanceTravelled += planeScript.distanceTravelled;
 		}
 	}
 	
@@ -133,13 +132,12 @@ public class PlaneManager : NPTouchComponent
 	        hit = new RaycastHit();
 	        if (Physics.Raycast(hitTestRay, out hit))
 	        {
-				GameObject gameObject = hit.collider.gameObject;
-				if (gameObject.tag != "Plane") {
+				GameObject hitObject = hit.collider.gameObject;
+				if (hitObject.tag != "Plane") {
 		            return false;
 				}
 				
-				GameObject go = (GameObject)gameObject;
-				PlaneScript pScript = go.GetComponent<PlaneScript>();
+				PlaneScript pScript = hitObject.GetComponent<PlaneScript>();
 				if (pScript == null)
 					return false;
 				// A plane already being flicked or flying cannot be picked again.
@@ -186,12 +184,12 @@ public class PlaneManager : NPTouchComponent
 	    if (selectedPlaneScript) {
 	    	// Saved before touchUp so the launch is reported only on the touch that starts the
 	    	// flight.
-	    	bool inFlightcheck = selectedPlaneScript.flightInProgress;
+	    	bool wasInFlight = selectedPlaneScript.flightInProgress;
 			selectedPlaneScript.touchUp(touch);
 			if (selectedPlaneScript.bombDropped) {
 				return true;
 			}
-			else if (selectedPlaneScript.flightInProgress && !inFlightcheck) {
+			else if (selectedPlaneScript.flightInProgress && !wasInFlight) {
 				GameManager.Instance.PlaneLaunched(selectedPlaneScript);
 			}
 			else if (!selectedPlaneScript.flickingInProgress && !selectedPlaneScript.forcedLaunch) {

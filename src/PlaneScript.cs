@@ -280,16 +280,16 @@ public class PlaneScript : MonoBehaviour
         Vector2 newPosition = transform.position;
 
         //1. apply gravity to velocity (reduce the x velocity for up angles, speed it up for down angles)
-        float value = (float)System.Math.Sin(planeAngle.ConvertToRadians());
+        float sinAngle = (float)System.Math.Sin(planeAngle.ConvertToRadians());
 
         float speedupNumber = 0.0f;
-        if (value > 0)
+        if (sinAngle > 0)
         {
-            speedupNumber = slowDownValue * value;
+            speedupNumber = slowDownValue * sinAngle;
         }
         else
         {
-            speedupNumber = speedup_value * value;
+            speedupNumber = speedup_value * sinAngle;
         }
 
         velocity.x -= speedupNumber * Time.deltaTime;
@@ -374,9 +374,7 @@ public class PlaneScript : MonoBehaviour
 
         _bombDropped = true;
 
-        Vector3 pos;
-        pos = transform.position;
-        GameObject thisBomb = (GameObject)Object.Instantiate(Resources.Load("Bomb Prefab"), pos, Quaternion.identity);
+        GameObject thisBomb = (GameObject)Object.Instantiate(Resources.Load("Bomb Prefab"), transform.position, Quaternion.identity);
 
         if (thisBomb.rigidbody)
         {
@@ -417,12 +415,11 @@ public class PlaneScript : MonoBehaviour
 
 
             Camera gameCamera = GameManager.Instance.sceneManager.mainCamera;
-            Vector3 newToucch;
-            newToucch = gameCamera.ScreenToWorldPoint(new Vector3(originalTouchX, originalTouchY, gameCamera.nearClipPlane));
+            Vector3 newTouch = gameCamera.ScreenToWorldPoint(new Vector3(originalTouchX, originalTouchY, gameCamera.nearClipPlane));
 
             Vector3 pos = transform.position;
-            pos.x = newToucch.x;
-            pos.y = newToucch.y;
+            pos.x = newTouch.x;
+            pos.y = newTouch.y;
 
             // The plane sits paddingAboveTouch world units above the finger so the finger does not
             // hide it.
@@ -510,9 +507,9 @@ public class PlaneScript : MonoBehaviour
 		
 		//If the user has dragged the plane past the right edge of the screen, launch it now!
         float width = cam.CameraWidthInWorldCoordinates(CameraAdditions.maximumZoomIn, CameraAdditions.screenWidth);
-        float centerX = width / 2.0f;
-        Vector3 v3 = GameManager.Instance.sceneManager.planeSpawnPosition;
-        float offScreenRightEdgeX = v3.x + centerX;
+        float halfWidth = width / 2.0f;
+        Vector3 spawnPosition = GameManager.Instance.sceneManager.planeSpawnPosition;
+        float offScreenRightEdgeX = spawnPosition.x + halfWidth;
 
         // Dragging past the right edge of the screen as seen from the spawn point launches the
         // plane without waiting for touch up.
@@ -541,7 +538,7 @@ public class PlaneScript : MonoBehaviour
 
         // Only horizontal moves of more than 2 pixels count toward the flick and set a new target
         // angle.
-        if (diffX > lateralThreshold == true)
+        if (diffX > lateralThreshold)
         {
             
             //Player has flicked past the specified length for a flick action
