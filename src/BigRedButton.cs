@@ -69,7 +69,7 @@ public class BigRedButton : MonoBehaviour {
 			// Reaching the top re-arms the button. The up action fires only if it had actually
 			// gone down first.
 			if (pos.y >= maxButtonYPos) {
-				pos.y = 0.0f;
+				pos.y = maxButtonYPos;
 				button.transform.rigidbody.velocity = Vector3.zero;
 				if (this.waitingToBeTriggeredOnButtonDown == false) {
 					this.waitingToBeTriggeredOnButtonDown = true;
@@ -121,12 +121,12 @@ public class BigRedButton : MonoBehaviour {
 		// Final clamp runs every frame, whether or not tracking is on, so the button can never
 		// leave the 0 to -40 range.
 		pos = button.transform.localPosition;
-		if (pos.y > 0f) {
-			pos.y = 0f;
+		if (pos.y > maxButtonYPos) {
+			pos.y = maxButtonYPos;
 			button.transform.rigidbody.velocity = Vector3.zero;
 			button.transform.rigidbody.angularVelocity = Vector3.zero;
-		} else if (pos.y < BigRedButton.minButtonYPos) {
-			pos.y = BigRedButton.minButtonYPos;
+		} else if (pos.y < minButtonYPos) {
+			pos.y = minButtonYPos;
 			button.transform.rigidbody.velocity = Vector3.zero;
 			button.transform.rigidbody.angularVelocity = Vector3.zero;
 		}
@@ -155,7 +155,7 @@ public class BigRedButton : MonoBehaviour {
 			if (this.toggleActivateOnButtonDown == true) {
 					this.activateOnButtonDown = !this.activateOnButtonDown;
 			}
-			Constants.IncStat("STATSButtonsPushed");
+			Constants.IncStat(Constants.STATSButtonsPushed);
 		} else {
 			TriggerButtonUpAction(activateOnButtonUp);
 			if (this.toggleActivateOnButtonUp == true) {

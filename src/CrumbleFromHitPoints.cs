@@ -27,13 +27,13 @@ public class CrumbleFromHitPoints : MonoBehaviour {
 	void Start () {
 		// Records one stat per spawned debris object, by material.
 		if (isGlass) {
-			Constants.IncStat("STATSGlassShattered");
+			Constants.IncStat(Constants.STATSGlassShattered);
 		} else if (isWood) {
-			Constants.IncStat("STATSWoodShattered");
+			Constants.IncStat(Constants.STATSWoodShattered);
 		} else if (isConcrete) {
-			Constants.IncStat("STATSConcreteShattered");
+			Constants.IncStat(Constants.STATSConcreteShattered);
 		} else if (isGnome) {
-			Constants.IncStat("STATSGnomesKilled");
+			Constants.IncStat(Constants.STATSGnomesKilled);
 		}
 	}
 	

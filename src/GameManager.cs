@@ -517,7 +517,7 @@ public class GameManager : MonoBehaviour {
 			
 			needToUpdateGameOver = false;
 			
-			Constants.IncStat("STATSGamePlayed");
+			Constants.IncStat(Constants.STATSGamePlayed);
 		}
 	}	
 	
@@ -689,7 +689,7 @@ public class GameManager : MonoBehaviour {
 		sceneManager.DeductPlane();
 
 		planesUsed += 1;
-		Constants.IncStat("STATSPlanesThrown");
+		Constants.IncStat(Constants.STATSPlanesThrown);
 	}
 	
 	public void PlaneFellAsleepWithNoBomb () {

@@ -20,8 +20,8 @@ public class Level : MonoBehaviour
 			FlurryAndroid.logEvent("Playing Level: " + (index+1) + " On stage: " + StageManager.Instance.CurrentStageName(), false);
 			
 			int glider = 0;
-			if(PlayerPrefs.HasKey("SelectedGliderKey"))
-				glider = PlayerPrefs.GetInt("SelectedGliderKey");
+			if(PlayerPrefs.HasKey(Constants.SelectedGliderKey))
+				glider = PlayerPrefs.GetInt(Constants.SelectedGliderKey);
 			
 			FlurryAndroid.logEvent("Glider used going into game: " + SetGliderName(glider));
 			

@@ -34,7 +34,7 @@ public class PlaneManager : NPTouchComponent
 	private void OnDestroy () {
 		// Adds up the distance of every destroyed plane and records it once when this manager is
 		// destroyed.
-		Constants.IncStat("STATSPlaneDistance", totalDistanceTravelled);
+		Constants.IncStat(Constants.STATSPlaneDistance, totalDistanceTravelled);
 		totalDistanceTravelled = 0f;
 	}
 	
@@ -161,7 +161,7 @@ public class PlaneManager : NPTouchComponent
                 return false;
             }
 			if (selectedPlaneScript.dropBomb()) {
-				Constants.IncStat("STATSBombsDropped");
+				Constants.IncStat(Constants.STATSBombsDropped);
 				// After a bomb drop the player may pick the next plane straight away.
 				canSelectNextPlane = true;
 				return true;

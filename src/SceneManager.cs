@@ -234,9 +234,9 @@ public class SceneManager : MonoBehaviour {
 		
 		// Glider index 0 is the default when nothing has been selected. ShopManager writes this
 		// key.
-		if(PlayerPrefs.HasKey("SelectedGliderKey") )
+		if(PlayerPrefs.HasKey(Constants.SelectedGliderKey) )
 		{
-			gliderType = PlayerPrefs.GetInt("SelectedGliderKey");
+			gliderType = PlayerPrefs.GetInt(Constants.SelectedGliderKey);
 		}
 		
 		// set the current animation based on selected glider

@@ -49,7 +49,7 @@ public class ShopManager : MonoBehaviour
 			selectedGliderIndex = number;
 			
 			// save glider - this is the reason it's all persistant
-			PlayerPrefs.SetInt("SelectedGliderKey", selectedGliderIndex);
+			PlayerPrefs.SetInt(Constants.SelectedGliderKey, selectedGliderIndex);
 			
 			
 			// Runs on every real change of glider, not only the first.
@@ -80,9 +80,9 @@ public class ShopManager : MonoBehaviour
 		selectedGliderIndex = 0;
 	
 		// tryu to retrieve it if we have it
-		if(PlayerPrefs.HasKey("SelectedGliderKey") )
+		if(PlayerPrefs.HasKey(Constants.SelectedGliderKey) )
 		{
-			selectedGliderIndex = PlayerPrefs.GetInt("SelectedGliderKey");
+			selectedGliderIndex = PlayerPrefs.GetInt(Constants.SelectedGliderKey);
 		}
 	}
 

@@ -130,9 +130,8 @@ public sealed class StageManager : SingletonBase<StageManager>
                 stages[i].unlocked = false;
             }
 
-            // Fixed at 21 to match maxLevel. The level loops mix numberOfLevels and maxLevel, so
-            // these must stay equal.
-            stages[i].numberOfLevels = 21;
+            // The level loops mix numberOfLevels and maxLevel, so these must stay equal.
+            stages[i].numberOfLevels = maxLevel;
 			
 			// cache the sizeo of the arrat so it's faster to iterate 
 			// on this depending on the number of stars you have achieved

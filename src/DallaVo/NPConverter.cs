@@ -22,7 +22,7 @@ namespace DallaVo
 		public static float ConvertToRadians(this float angleInDegrees)
 		{
 			// Degrees over a full turn times 2*pi, so 90 gives 0.25 * 6.2831854 = about 1.5708.
-			return (angleInDegrees / 360) * (2 * 3.1415927f);
+			return (angleInDegrees / 360) * (2 * Mathf.PI);
 		}
 	
 		public static float ConvertToDegrees(float angleInRadians)
