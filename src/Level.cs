@@ -9,11 +9,11 @@ public class Level : MonoBehaviour
     void Play()
     {
         char[] chars = transform.parent.name.ToCharArray();
-        string final = string.Empty;
+        string digits = string.Empty;
         for( int i=0;i<chars.Length;i++ )
-        { if( Char.IsNumber( chars[i] ) ) final = final+chars[i]; else break; }
+        { if( Char.IsNumber( chars[i] ) ) digits = digits+chars[i]; else break; }
         
-        index = Convert.ToInt32( final ) - 1;
+        index = Convert.ToInt32( digits ) - 1;
 		
         if( StageManager.Instance.IsLevelUnlocked(StageManager.Instance.CurrentStage, index) )
         {

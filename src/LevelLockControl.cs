@@ -41,7 +41,7 @@ public class LevelLockControl : MonoBehaviour
 					break;
 				
 				case "LockImage":
-					lockImage = trans.gameObject.gameObject;
+					lockImage = trans.gameObject;
 					break;
 			}
 		}

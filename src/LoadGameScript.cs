@@ -21,11 +21,11 @@ public class LoadGameScript : MonoBehaviour
 		sceneToLoad = StageManager.Instance.SceneToLoad;
 		loadingSprites = gameObject.GetComponentsInChildren<PackedSprite>();
         // The previous scene is the menu, so this load started from there.
-        bool foundPreviousLevel = StageManager.Instance.PreviousSceneToLoad == "Menu";
+        bool cameFromMenu = StageManager.Instance.PreviousSceneToLoad == "Menu";
 
 		// The first level from the menu loads without loading sprites; other loads from the menu
 		// wait at least 1 second.
-		if (sceneToLoad == "S1L1" && foundPreviousLevel)
+		if (sceneToLoad == "S1L1" && cameFromMenu)
 		{
 			foreach (PackedSprite sprite in loadingSprites)
 			{
@@ -33,7 +33,7 @@ public class LoadGameScript : MonoBehaviour
 			}
 			AdManager.SetHidden(false);
 		}
-        else if (foundPreviousLevel)
+        else if (cameFromMenu)
         {
 			minimumTime = 1f;
 		}

@@ -533,7 +533,7 @@ public sealed class StageManager : SingletonBase<StageManager>
 
         for (int i = 0; i < stages[stageIndex].numberOfLevels; i++)
         {
-            stages[stageIndex].levelUnlocked[i] = levelsUnlocked[i] == '1' ? true:false;
+            stages[stageIndex].levelUnlocked[i] = levelsUnlocked[i] == '1';
         }
 
         stages[stageIndex].levelDataPopulated = true;

@@ -133,12 +133,12 @@ public class UIScript : MonoBehaviour {
 				{
 					UIPanelBase lastShop = null;
 					
-					GameObject showBackBtn = null;
+					GameObject backBtn = null;
 					
-					bool foundBackBtn = false;
+					bool closedBuyPanel = false;
 					
 					// Relies on BombShop being listed before BuyPanel among the shop's children:
-					// lastShop and showBackBtn are only set once BombShop has been visited.
+					// lastShop and backBtn are only set once BombShop has been visited.
 					foreach(Transform child in currentPanelMan.gameObject.transform)
 					{
 						if(child.name == "BombShop")
@@ -149,14 +149,14 @@ public class UIScript : MonoBehaviour {
 							{
 								if(grandchild.name == "Back")
 								{
-									showBackBtn = grandchild.gameObject;
+									backBtn = grandchild.gameObject;
 									break;
 								}
 							}
 							
-							if(foundBackBtn)
+							if(closedBuyPanel)
 							{
-								showBackBtn.active = true;
+								backBtn.active = true;
 								currentPanelMan.CurrentPanel = lastShop;
 								return;
 							}
@@ -171,12 +171,12 @@ public class UIScript : MonoBehaviour {
 								if(lastShop != null)
 								{
 									currentPanelMan.CurrentPanel = lastShop;
-									showBackBtn.active = true;
+									backBtn.active = true;
 									return;
 								}
 								else
 								{
-									foundBackBtn = true;
+									closedBuyPanel = true;
 								}
 							}
 						}
@@ -357,8 +357,8 @@ public class UIScript : MonoBehaviour {
             else
             {
                 PopUpManager.SetDelegate(new System.EventHandler(Use_Skip));
-                string str = Copy.Skip_Stage_Body(StageManager.Instance.NumSkips, StageManager.Instance.Access(StageManager.Instance.CurrentStage + 1).name);
-                PopUpManager.ShowAlert("Skip stage", str, "Cancel", "OK");
+                string body = Copy.Skip_Stage_Body(StageManager.Instance.NumSkips, StageManager.Instance.Access(StageManager.Instance.CurrentStage + 1).name);
+                PopUpManager.ShowAlert("Skip stage", body, "Cancel", "OK");
             }
         }
         else
@@ -370,8 +370,8 @@ public class UIScript : MonoBehaviour {
             }
             
             PopUpManager.SetDelegate(new System.EventHandler(Use_Skip));
-            string str1 = Copy.Skip_Level_Body(StageManager.Instance.NumSkips);			
-		    PopUpManager.ShowAlert("Skip level", str1, "Cancel", "Skip");
+            string body = Copy.Skip_Level_Body(StageManager.Instance.NumSkips);			
+		    PopUpManager.ShowAlert("Skip level", body, "Cancel", "Skip");
         }
 	}
 	
@@ -428,25 +428,25 @@ public class UIScript : MonoBehaviour {
         {
             // Remembers the pause state because the purchase flow needs the game unpaused; the
             // coroutine restores it afterwards.
-            bool pmState = GameManager.Instance.Paused;
-            if (pmState)
+            bool wasPaused = GameManager.Instance.Paused;
+            if (wasPaused)
             {
                 GameManager.Instance.Paused = false;
             }
 
             PurchaseManager.Instance.Purchase("com.dallavo.paperglidervsgnomes.3skips");
-            StartCoroutine(StartDelayedSpinner(pmState));
+            StartCoroutine(StartDelayedSpinner(wasPaused));
         }
 	}
 	
-	private IEnumerator StartDelayedSpinner(bool _state)
+	private IEnumerator StartDelayedSpinner(bool wasPaused)
 	{
 		// Short delay so the spinner appears after the purchase flow has started.
 		yield return new WaitForSeconds(0.2f);
 		
 		PurchaseManager.Instance.ShowSpinner();
 		
-		if(_state)
+		if(wasPaused)
 		{
 			GameManager.Instance.Paused = true;	
 		}
