@@ -115,10 +115,10 @@ public class GnomeSoundController : MonoBehaviour
 				{
 					// Needs a "GnomeSoundController" prefab in Resources carrying this component,
 					// or the cast or the component lookup fails.
-					GameObject audioSource = (GameObject) Instantiate(Resources.Load("GnomeSoundController"), Vector3.zero, Quaternion.identity); 
+					GameObject singleton = (GameObject) Instantiate(Resources.Load("GnomeSoundController"), Vector3.zero, Quaternion.identity); 
 					
-	            	mInstance = audioSource.GetComponent<GnomeSoundController>();  
-					audioSource.name = mInstance.GetType().ToString();
+	            	mInstance = singleton.GetComponent<GnomeSoundController>();  
+					singleton.name = mInstance.GetType().ToString();
 	            }
 	        }
 	
@@ -134,7 +134,7 @@ public class GnomeSoundController : MonoBehaviour
 		}
 		
 		// A single gnome mumbles less often, 30 s minimum against 20 s.
-		if(gnomes.Count > 1f)
+		if(gnomes.Count > 1)
 		{
 			minimumTimeBetweenMumbling = 20;
 		}
@@ -161,9 +161,9 @@ public class GnomeSoundController : MonoBehaviour
 		return LoadAudioPhrase(phraseGroup, objectContainingPhrases, gnomeToPlay);
 	}
 	
-	bool LoadAudioMumble(string selectedPhrase, GameObject objectThatRegisteredTheSound, GameObject gnomeToPlaySound)
+	bool LoadAudioMumble(string groupName, GameObject objectThatRegisteredTheSound, GameObject gnomeToPlaySound)
 	{
-		AudioSource audioSource = SoundManager.instance.PlayRandom(selectedPhrase, lastMumbleFileName, out lastMumbleFileName, objectThatRegisteredTheSound, gnomeToPlaySound);
+		AudioSource audioSource = SoundManager.instance.PlayRandom(groupName, lastMumbleFileName, out lastMumbleFileName, objectThatRegisteredTheSound, gnomeToPlaySound);
 		
 		if(audioSource != null)
 		{
@@ -174,9 +174,9 @@ public class GnomeSoundController : MonoBehaviour
 		return false;
 	}
 	
-	bool LoadAudioPhrase(string selectedPhrase, GameObject objectThatRegisteredTheSound, GameObject gnomeToPlaySound)
+	bool LoadAudioPhrase(string groupName, GameObject objectThatRegisteredTheSound, GameObject gnomeToPlaySound)
 	{
-		AudioSource audioSource = SoundManager.instance.PlayRandom(selectedPhrase, lastPhraseFileName, out lastPhraseFileName, objectThatRegisteredTheSound, gnomeToPlaySound);
+		AudioSource audioSource = SoundManager.instance.PlayRandom(groupName, lastPhraseFileName, out lastPhraseFileName, objectThatRegisteredTheSound, gnomeToPlaySound);
 		
 		if(audioSource != null)
 		{

@@ -136,10 +136,9 @@ public class NPSoundPlayer : MonoBehaviour
 		// process the randoms
 		if (randomsToPlayInitially.Count > 0)
 		{
-			Dictionary<string, string>.ValueCollection sl = randomsToPlayInitially.Values;
-			foreach(string gn in sl)
+			foreach(string groupName in randomsToPlayInitially.Values)
 			{
-				string selectedSound = SelectRandomSound(gn);
+				string selectedSound = SelectRandomSound(groupName);
 				if (selectedSound != null)
 				{
 					SoundManager.instance.Play(selectedSound, gameObject);
@@ -161,19 +160,18 @@ public class NPSoundPlayer : MonoBehaviour
 		if (randomDictionary.ContainsKey(key))
 		{
 			// we are just adding to the group
-			Dictionary<string, ArrayList> array = randomDictionary[key];
-			ArrayList sounds = array[randomSoundsKey];
-			return sounds;
+			Dictionary<string, ArrayList> groupLists = randomDictionary[key];
+			return groupLists[randomSoundsKey];
 		}
 
 		// prepare the two arrays to hold the info
-		Dictionary<string, ArrayList> myInfo = new Dictionary<string, ArrayList>();
+		Dictionary<string, ArrayList> newGroupLists = new Dictionary<string, ArrayList>();
 		ArrayList randomSounds = new ArrayList();
 		ArrayList leftOverSounds = new ArrayList();
 
-		myInfo.Add(randomSoundsKey, randomSounds);
-		myInfo.Add(randomSoundsLeftToPlayKey, leftOverSounds);
-		randomDictionary.Add(key, myInfo);
+		newGroupLists.Add(randomSoundsKey, randomSounds);
+		newGroupLists.Add(randomSoundsLeftToPlayKey, leftOverSounds);
+		randomDictionary.Add(key, newGroupLists);
 
 		return randomSounds;
 	}
@@ -188,18 +186,18 @@ public class NPSoundPlayer : MonoBehaviour
 		if (randomDictionary.ContainsKey(groupName))
 		{
 			// get the full-set of sounds of this group
-			Dictionary<string, ArrayList> array = randomDictionary[groupName];
-			ArrayList leftOverSounds = array[randomSoundsLeftToPlayKey];
+			Dictionary<string, ArrayList> groupLists = randomDictionary[groupName];
+			ArrayList leftOverSounds = groupLists[randomSoundsLeftToPlayKey];
 
 			// When every sound of the pass has played, the pass restarts from a copy of the full
 			// set, so a sound repeats only after all others played.
 			if (leftOverSounds.Count <= 0)
 			{
 				// copy the array
-				ArrayList defaultSounds = array[randomSoundsKey];
+				ArrayList defaultSounds = groupLists[randomSoundsKey];
 				// Copied, not shared, so RemoveAt below never shrinks the full set.
 				leftOverSounds = new ArrayList(defaultSounds);
-				array[randomSoundsLeftToPlayKey] = leftOverSounds;
+				groupLists[randomSoundsLeftToPlayKey] = leftOverSounds;
 			}
 
 			// choose a random sound based on the count of this new array

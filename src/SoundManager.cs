@@ -80,7 +80,7 @@ public class SoundManager : MonoBehaviour
 		{
 			// Any nonzero stored value counts as on; without a stored key the default true
 			// remains.
-			_soundOn = (PlayerPrefs.GetInt(soundOnKey) == 0) ? false : true;
+			_soundOn = PlayerPrefs.GetInt(soundOnKey) != 0;
 		}
 	}
 
@@ -447,9 +447,8 @@ public class SoundManager : MonoBehaviour
 		}
 
 		Dictionary<string, AudioSource> dict = player.audioSourceDictionary;
-		Dictionary<string, AudioSource>.ValueCollection sounds = dict.Values;
 
-		foreach (AudioSource audioSource in sounds)
+		foreach (AudioSource audioSource in dict.Values)
 		{
 			RecycleAudioSource(audioSource);
 		}

@@ -215,11 +215,11 @@ public class TouchManager : MonoBehaviour
 		
 		if ( updateRecievers )
 		{
-			foreach(NPTouchComponent recCompo in touchRecievers)
+			foreach(NPTouchComponent receiver in touchRecievers)
 			{
 				// it can happen that the reciever has already been killed and we'll get a null here.
-				if ( recCompo != null )
-					recCompo.touchesUpdated(); // could be more
+				if ( receiver != null )
+					receiver.touchesUpdated(); // could be more
 			}
 		}
 	}
@@ -239,7 +239,7 @@ public class TouchManager : MonoBehaviour
 
 	private bool HandleTouch(NPTouch npTouch, string key)
 	{
-		bool touch = false;
+		bool handled = false;
 		
 		if (npTouch != null) //there is an ongoing touch so let's process it
 		{
@@ -266,13 +266,13 @@ public class TouchManager : MonoBehaviour
 				switch(npTouch.phase)
 				{
 					case TouchPhase.Moved:
-						touch = true;
+						handled = true;
 						touchMove(npTouch);
 						break;
 						
 					case TouchPhase.Ended:
 					case TouchPhase.Canceled: //remove this touch from our hash
-						touch = true;
+						handled = true;
 						touchUp(npTouch);
 						npTouch.parent = null;
 						// Removed after touchUp, so the owner sees the final position before the
@@ -285,7 +285,7 @@ public class TouchManager : MonoBehaviour
 			virginTouch = false;
 		}
 		
-		return touch;
+		return handled;
 	}
 
 	
@@ -324,23 +324,23 @@ public class TouchManager : MonoBehaviour
 	// could pass in these to save the objects but we'll do this for now
 	private void HandleTouchDown(NPTouch npTouch)
 	{
-		UIButton tempCheck = AppDelegate.instance.touchLayer;
+		UIButton touchLayer = AppDelegate.instance.touchLayer;
 
 		// if paused UI control is required
-		bool isNetGUIState = true;
+		bool isNotGUIState = true;
 
 		// When a touch layer button exists and is not ACTIVE, the UI owns the input and the game
 		// ignores the press.
-		if(tempCheck != null) 
+		if(touchLayer != null) 
 		{
-			if(tempCheck.controlState != UIButton.CONTROL_STATE.ACTIVE) 
+			if(touchLayer.controlState != UIButton.CONTROL_STATE.ACTIVE) 
 			{
-				isNetGUIState = false;
+				isNotGUIState = false;
 			}
 		}
 
 		// break this main method down
-		if(isNetGUIState == false) 
+		if(isNotGUIState == false) 
 		{
 			return;
 		}
