@@ -18,7 +18,7 @@ public class GliderShopController : MonoBehaviour
 		gliderList = new List<UIButton>();
 		
 		int gliderSelected = ShopManager.Instance.GetSelectedGliderIndex();
-		string gliderretval = gliderSelected.ToString();
+		string selectedGliderName = gliderSelected.ToString();
 		
 		int gliderCount = transform.childCount;
 		for( int i = 0; i < gliderCount; i++ )
@@ -27,7 +27,7 @@ public class GliderShopController : MonoBehaviour
 			gliderList.Add( trans.gameObject.GetComponent<UIButton>() );
 			
 			// set current tick image position on the selected glider
-			if( trans.gameObject.name == gliderretval )
+			if( trans.gameObject.name == selectedGliderName )
 				tickImage.transform.position = trans.position;
 		}
 		

@@ -27,7 +27,7 @@ public class LoadingPanelHints : MonoBehaviour
 
 		// Only when going from the menu into S1L1 is the fixed centred line shown, and the
 		// first-time counter is not advanced.
-		if(DallaVo.SingletonBase<StageManager>.Instance.SceneToLoad == "S1L1" && DallaVo.SingletonBase<StageManager>.Instance.PreviousSceneToLoad == "Menu")
+		if(StageManager.Instance.SceneToLoad == "S1L1" && StageManager.Instance.PreviousSceneToLoad == "Menu")
 		{
 			GetComponent<SpriteText>().SetColor(Color.white);
 			GetComponent<SpriteText>().Text = "Are you ready to help destroy all gnomes...?!";

@@ -94,8 +94,7 @@ public class SpriteText_Changer : MonoBehaviour
 				updateText = false;
 				if(ShopManager.Instance.CurrentHotShopItem != null)
 				{
-					string price = PurchaseManager.Instance.PriceWithCurrencySymbol(ShopManager.Instance.CurrentHotShopItem.ProductID);
-					textObject.Text = price;
+					textObject.Text = PurchaseManager.Instance.PriceWithCurrencySymbol(ShopManager.Instance.CurrentHotShopItem.ProductID);
 
 				}
 				else

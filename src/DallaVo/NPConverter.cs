@@ -13,8 +13,8 @@ namespace DallaVo
 	    public static ArrayList HashTableToArrayList (Hashtable hTable)
 	    {
 	        ArrayList tempArrayList = new ArrayList ();
-	        foreach (int s in hTable.Keys) {
-	            tempArrayList.Add (hTable [s]);
+	        foreach (int key in hTable.Keys) {
+	            tempArrayList.Add (hTable [key]);
 	        }
 	        return tempArrayList;
 	    }
@@ -89,16 +89,16 @@ namespace DallaVo
 	    /// </summary>
 	    public static float CameraOrthographicSizeFromWorldHeight(Camera camera, float screenHeight, float worldHeight)
 	    {
-			var heightInPixels = worldHeight / screenHeight;
-	        var worldUnitsPerPixel = heightInPixels * camera.pixelHeight;
-	        return worldUnitsPerPixel / 2;
+			var worldUnitsPerPixel = worldHeight / screenHeight;
+	        var cameraWorldHeight = worldUnitsPerPixel * camera.pixelHeight;
+	        return cameraWorldHeight / 2;
 	    }
 	
 	    public static float CameraOrthographicSizeFromWorldWidth(Camera camera, float screenWidth, float worldWidth)
 	    {
-			var widthInPixels = worldWidth / screenWidth;
-	        var worldUnitsPerPixel = widthInPixels * camera.pixelHeight;
-	        return worldUnitsPerPixel / 2;
+			var worldUnitsPerPixel = worldWidth / screenWidth;
+	        var cameraWorldHeight = worldUnitsPerPixel * camera.pixelHeight;
+	        return cameraWorldHeight / 2;
 	    }
 	}
 }

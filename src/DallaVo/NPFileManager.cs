@@ -6,7 +6,7 @@ namespace DallaVo
 	
 		public static string privateDirectory() 
 	    {
-	        return Application.dataPath.ToString();
+	        return Application.dataPath;
 	    }
 	
 		public static string GetiPhoneDocumentsPath()
