@@ -41,7 +41,7 @@ public class AdManager : MonoBehaviour
 	{
 		// position is from top left corner
 		// adjust it to take into account the pixel density of the current handset
-		int xPos = (int)(UnityEngine.Screen.width / 2 - 160 * MoPubAndroid.getScreenDensity());
+		int xPos = (int)(Screen.width / 2 - 160 * MoPubAndroid.getScreenDensity());
 		int yPos = 0;
 		
 		MoPubAndroid.createBanner("YOUR_MOPUB_BANNER_AD_UNIT_ID", xPos, yPos);

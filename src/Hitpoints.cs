@@ -144,10 +144,9 @@ public class Hitpoints : MonoBehaviour {
 					firstCrackHitPoints = 0;
 					
 					if(packedSprite) {
-						UVAnimation[] a = packedSprite.animations;
 						// Animation indices 1 and 2 are the crack stages, played only if the
 						// sprite has that many animations.
-						if (a.Length >= 3) {
+						if (packedSprite.animations.Length >= 3) {
 							packedSprite.PlayAnim(2);
 							if (isConcrete) {
 								SoundManager.instance.Play( "concrete crack",this.gameObject);
@@ -163,8 +162,7 @@ public class Hitpoints : MonoBehaviour {
 					firstCrackHitPoints = 0;
 					
 					if(packedSprite) {
-						UVAnimation[] a = packedSprite.animations;
-						if (a.Length >= 2) {
+						if (packedSprite.animations.Length >= 2) {
 							packedSprite.PlayAnim(1);
 							if (isConcrete) {
 								SoundManager.instance.Play( "concrete crack",this.gameObject);

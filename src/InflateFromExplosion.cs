@@ -24,13 +24,13 @@ public class InflateFromExplosion : MonoBehaviour {
 		
 		
 		Vector3 scale = transform.localScale;		
-		float temp = expandSpeed * Time.deltaTime;
-		scale.x += temp;
+		float growth = expandSpeed * Time.deltaTime;
+		scale.x += growth;
 		if (scale.x >= scaleToX) {
 			++count;
 			scale.x = scaleToX;
 		}
-		scale.y += temp;
+		scale.y += growth;
 		if (scale.y >= scaleToY) {
 			++count;
 			scale.y = scaleToY;
@@ -38,7 +38,7 @@ public class InflateFromExplosion : MonoBehaviour {
 		
 		// Mass grows by the same amount as scale each frame, so it can reach its target at a
 		// different time.
-		rigidbody.mass += temp; 
+		rigidbody.mass += growth; 
 		if (rigidbody.mass >= mass) {
 			++count;
 			rigidbody.mass = mass;

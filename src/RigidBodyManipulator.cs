@@ -20,7 +20,7 @@ public class RigidBodyManipulator : MonoBehaviour
 		// Adds a Rigidbody once the collision count goes above 4, unless the object already has one.
 		if (this.collisionReaction  && this.collisionReaction.DEBUGCollisionCount > 4 && this.rigidbody == null)
 		{
-			this.gameObject.gameObject.AddComponent("Rigidbody");
+			this.gameObject.AddComponent("Rigidbody");
 		}
 	}
 }

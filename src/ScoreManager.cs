@@ -69,7 +69,7 @@ public class ScoreManager : MonoBehaviour
 		
 		if( _instance == null )
 		{
-			_instance = (ScoreManager)GetComponent<ScoreManager>();
+			_instance = GetComponent<ScoreManager>();
 		}
 		
 		// DontDestory has to be called after Instance is assiged and used - an executions order issue!

@@ -57,9 +57,9 @@ public class TNT : MonoBehaviour
 		 exploded = true;
 		 needsToExplode = false;
 			
-		Vector3 explosionZ = transform.position;
+		Vector3 explosionPos = transform.position;
 
-		Collider[] close = Physics.OverlapSphere(explosionZ, forceRadius);
+		Collider[] close = Physics.OverlapSphere(explosionPos, forceRadius);
 		foreach(Collider closeObj in close)
 		{ 
 			if (closeObj.rigidbody)
@@ -80,7 +80,7 @@ public class TNT : MonoBehaviour
 
 				if (excluded == false)
 				{
-					closeObj.rigidbody.AddExplosionForce (power, explosionZ, forceRadius, forceRadius/1000);
+					closeObj.rigidbody.AddExplosionForce (power, explosionPos, forceRadius, forceRadius/1000);
 				}
 
 				
@@ -91,7 +91,7 @@ public class TNT : MonoBehaviour
 					// Damage is at least 1 for anything in forceRadius. Inside destroyRadius it
 					// adds half the power scaled by closeness: with power 30000, 150 units out of
 					// 300 gives 1 + 7500.
-					float damage = 1 + caclulateExplosionForce( closeObj.rigidbody, power, explosionZ, destroyRadius);
+					float damage = 1 + caclulateExplosionForce( closeObj.rigidbody, power, explosionPos, destroyRadius);
 					
 					hp.deductPoints( gameObject, damage );
 				}
@@ -194,7 +194,7 @@ public class TNT : MonoBehaviour
 		// need to convert the direction to launch based on
 		// how much we are rotated! This converts based on 
 		// how much rotation we have on top
-		Vector3 forcePosition = (Vector3)DallaVo.NPConverter.ConvertRotatedPoint( pos, npos, -transform.eulerAngles.z );
+		Vector3 forcePosition = DallaVo.NPConverter.ConvertRotatedPoint( pos, npos, -transform.eulerAngles.z );
 		
 		Vector3 direction = (pos-forcePosition);
 		

@@ -38,10 +38,9 @@ public class Teleporter : MonoBehaviour
 	{	
 		if (go.transform.rigidbody)
 		{
-			string tag = go.tag;
 			// An object that just arrived from another teleporter is ignored until it leaves this
 			// trigger, which stops it being sent straight back.
-			if (tag != "Plane" &&  gameObjectsTeleported.IndexOf(go)<0 && go.transform.rigidbody.useGravity)
+			if (go.tag != "Plane" &&  gameObjectsTeleported.IndexOf(go)<0 && go.transform.rigidbody.useGravity)
 			{
 				gameObjects.Add(go);
 			}
@@ -158,7 +157,7 @@ public class Teleporter : MonoBehaviour
 	{
 		forceActive = true;
 		
-		PackedSprite sprite = gameObject.GetComponent<PackedSprite>() as PackedSprite;
+		PackedSprite sprite = gameObject.GetComponent<PackedSprite>();
 		if (sprite != null )
 		{
 			sprite.PlayAnim(0);
@@ -174,7 +173,7 @@ public class Teleporter : MonoBehaviour
 		gameObjects.Clear();
 		
 		
-		PackedSprite sprite = gameObject.GetComponent<PackedSprite>() as PackedSprite;
+		PackedSprite sprite = gameObject.GetComponent<PackedSprite>();
 		if (sprite != null )
 		{
 			sprite.StopAnim();

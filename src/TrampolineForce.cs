@@ -10,12 +10,12 @@ public class TrampolineForce : MonoBehaviour
 
 	private void OnCollisionEnter(Collision other)
 	{
-		float velocity = other.gameObject.transform.rigidbody.velocity.magnitude;
+		float speed = other.gameObject.transform.rigidbody.velocity.magnitude;
 		// A floor of 100 means slow or resting bodies still get a real bounce.
-		if (velocity<100) velocity = 100;
+		if (speed<100) speed = 100;
 
 
-		float forceF = 100000 + power * velocity * other.gameObject.transform.rigidbody.mass;
+		float forceF = 100000 + power * speed * other.gameObject.transform.rigidbody.mass;
 		float force = forceF*15;
 
 		// This is a single impulse on contact; scaling it by deltaTime makes its size depend on

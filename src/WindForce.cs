@@ -40,7 +40,7 @@ public class WindForce : MonoBehaviour
 		// need to convert the direction to launch based on
 		// how much we are rotated! This converts based on 
 		// how much rotation we have on top
-		Vector3 forcePosition = (Vector3)DallaVo.NPConverter.ConvertRotatedPoint( pos, npos, -transform.eulerAngles.z );
+		Vector3 forcePosition = DallaVo.NPConverter.ConvertRotatedPoint( pos, npos, -transform.eulerAngles.z );
 		
 		Vector3 direction = (pos-forcePosition);
 		direction.Normalize();
