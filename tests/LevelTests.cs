@@ -43,7 +43,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 6: the HUD's planes, the spawn point, the chosen glider, the camera and its bounds, the
+	// The HUD's planes, the spawn point, the chosen glider, the camera and its bounds, the
 	// gnomes framed, the stage's ambience; the tutorial stays hidden off S1L1 and time runs.
 	[Fact]
 	public void ALevelStartsWithItsHudCameraGnomesAndAmbience()
@@ -83,7 +83,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 24: S1L1 shows two tutorial pages with time frozen; Continue twice resumes and shows the
+	// S1L1 shows two tutorial pages with time frozen; Continue twice resumes and shows the
 	// owned detonator. S1L2 and S2L1 start without it, time running.
 	[Fact]
 	public void TheTutorialShowsOnlyOnTheFirstLevelAndContinueTwiceResumes()
@@ -115,7 +115,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 7 and the launch clamp: each flick launches at the flick's speed held within 600-1000,
+	// The flick and the launch clamp: each flick launches at the flick's speed held within 600-1000,
 	// a plane is deducted and counted, the camera follows, the glider falls under physics, and
 	// the crash fades it out while the next plane comes in.
 	[Fact]
@@ -173,7 +173,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 8 and the bomb tap: no bomb in the first 0.4 s of flight; then one, thrown at the plane's
+	// The bomb tap: no bomb in the first 0.4 s of flight; then one, thrown at the plane's
 	// forward speed and counted; never a second. It arms on landing and explodes once settled.
 	[Fact]
 	public void ATapDuringFlightDropsOneBombThatExplodesOnTheGround()
@@ -208,7 +208,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 9 (the physics issue's bomb): a bomb set down over the ground falls, arms, settles and
+	// A bomb set down over the ground falls, arms, settles and
 	// explodes; both gnomes close by are destroyed into debris and counted, a wooden block further
 	// off is only cracked.
 	[Fact]
@@ -276,7 +276,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 10: a stage's last level won unlocks the next stage with the stage sound; the last level
+	// A stage's last level won unlocks the next stage with the stage sound; the last level
 	// of the last stage brings in "Game Complete".
 	[Fact]
 	public void WinningTheLastLevelsUnlocksTheNextStageAndCompletesTheGame()
@@ -296,7 +296,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 11: the last plane spent and everything asleep: "GameOver" and its sound; nothing won.
+	// The last plane spent and everything asleep: "GameOver" and its sound; nothing won.
 	[Fact]
 	public void OutOfPlanesAndAllAsleepTheLevelIsLost()
 	{
@@ -317,7 +317,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 18 and the detonator tap mend: without it the HUD button is hidden; with it the button
+	// The detonator: without it the HUD button is hidden; with it the button
 	// explodes the oldest bomb in the air, and a tap explodes a landed bomb.
 	[Fact]
 	public void TheDetonatorExplodesBombsByButtonAndByTap()
@@ -357,7 +357,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 23: left untouched, the camera returns to the start after 3 s; it frames the launched
+	// Left untouched, the camera returns to the start after 3 s; it frames the launched
 	// plane; once the plane is down a tap brings it back to the start.
 	[Fact]
 	public void TheCameraFramesTheFlightAndReturnsToTheStart()
